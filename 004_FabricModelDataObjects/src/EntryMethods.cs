@@ -1,0 +1,11 @@
+namespace Fabric.Model.DataObjects;
+
+/// <summary>
+/// Multiple is set apart at 100 from the single methods, which count up from 0.
+/// </summary>
+public enum EntryMethods
+{
+    Timecards = 0,
+    Timesheets = 1,
+    Multiple = 100
+}

@@ -1,0 +1,11 @@
+using Fabric.Model.DataObjects;
+using Newtonsoft.Json;
+
+namespace Fabric.Services.Data.Location.Dto {
+	class LocationResultDto {
+
+		public LocationResultDto()
+		{
+		}
+	}
+}

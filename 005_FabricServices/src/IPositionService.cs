@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.Reactive;
+using System.Reactive.Linq;
+
+namespace Fabric.Services
+{
+    public enum PositionServiceStatus
+    {
+        Accurate,
+        Inaccurate,
+        DeviceOff,
+        Unauthorized,
+        NoPosition
+    }
+
+	/// <summary>
+	/// Status and position are published twice, as events and as observables. An implementation
+	/// must raise both or subscribers of one miss updates.
+	/// </summary>
+	public interface IPositionService
+	{
+        event EventHandler<PositionServiceStatusChangedEventArgs> StatusChanged;
+        event EventHandler<PositionServiceLocationChangedEventArgs> LocationChanged;
+
+        IObservable<PositionServiceStatus> OnStatusChanged { get; }
+        IObservable<Position> OnPositionChanged { get; }
+
+		PositionServiceStatus Status { get; }
+
+        /// <summary>
+        /// App authorization and the device switch are separate checks; the status has separate
+        /// DeviceOff and Unauthorized values.
+        /// </summary>
+        bool IsAuthorizedForApp();
+        bool IsEnabledForDevice();
+
+		Position Position { get; }
+
+		List<PositionSource> Sources { get; }
+
+        void Start();
+		void Stop();
+	}
+}

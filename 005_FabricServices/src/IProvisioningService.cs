@@ -1,0 +1,13 @@
+using System;
+using System.Threading.Tasks;
+
+namespace Fabric.Services
+{
+	public interface IProvisioningService
+	{
+		/// <summary>
+		/// Returns null when provisioning yields no id.
+		/// </summary>
+		Task<Guid?> Provision(string setupCode, string employeePin);
+	}
+}

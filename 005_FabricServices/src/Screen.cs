@@ -1,0 +1,86 @@
+namespace Fabric.Services
+{
+  /// <summary>
+  /// Members have no explicit values, so each one's number is its position. Inserting or reordering
+  /// members renumbers every later member, which breaks any stored or transmitted ints.
+  /// </summary>
+  public enum Screen
+  {
+    Unknown,
+
+    ApprovalSummary,
+    ApprovalSignature,
+    ApprovalDetail,
+
+    Chooser,
+
+    ClockedInList,
+
+    ClockIn,
+    ClockOut,
+
+    CloudSettings,
+
+    Collect,
+    Collecting,
+
+    CollectionDetail,
+    CollectionList,
+
+    CurrentPosition,
+
+    EmployeeChooser,
+
+    Example,
+    ExampleList,
+
+    Help,
+
+    Home,
+
+    Identify,
+    Identifying,
+
+    JobClock,
+
+    LocationChooser,
+	CostCodeChooser,
+	EquipmentChooser,
+
+
+	MealBreak,
+
+    Move,
+
+    Provision,
+
+    Recollect,
+
+    Schedule,
+
+    SignIn,
+
+    SiteHubNearby,
+
+    TimeCard,
+    TimeCardAddTime,
+    TimeCardGuide,
+
+    TimeClock,
+
+    Welcome,
+    ShiftDetails,
+    TimeOff,
+    TimeOffMyRequests,
+    TimeOffApprovals,
+    TimeOffAllRequests,
+    TimeOffOffline,
+    TimeOffRequestDetail,
+    TimeOffSettings,
+    TimeOffRequestConfirm,
+    DatePicker,
+    TimePicker,
+    ClockFor,
+    ClockForStatus,
+  }
+}

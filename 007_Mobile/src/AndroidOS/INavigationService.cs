@@ -1,0 +1,13 @@
+using AndroidX.Fragment.App;
+
+namespace Mobile.AndroidOS
+{
+    /// <summary>
+    /// Fragment-bound navigation, separate from Fabric.Services.INavigationService.
+    /// </summary>
+    public interface INavigationService
+    {
+        void Setup(Fragment owner);
+    }
+
+}

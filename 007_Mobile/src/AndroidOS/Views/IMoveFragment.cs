@@ -1,0 +1,10 @@
+namespace Mobile.AndroidOS.Views
+{
+    /// <summary>
+    /// Move screen confirmation text.
+    /// </summary>
+    public interface IMoveFragment
+    {
+        void SetConfirmMessage(string message);
+    }
+}
