@@ -79,6 +79,22 @@ public enum TimeRecordProblems
     OverlappingTime = 5,
     MealBreakMissed = 6,
     MealBreakLength = 7,
+    Error = 8,
+    EarlyPunchInFromMealBreak = 9,
+    MissingPayrollOutPunch = 10,
+    InvalidSequence = 11,
+    PunchError = Error,
+    MissingInPunch = MissingStartTime,
+    MissingOutPunch = MissingStopTime,
+    MissingBreak = MealBreakMissed,
+    BreakNotTaken = MealBreakMissed,
+    MealMissed = MealBreakMissed,
+    MissedMeal = MealBreakMissed,
+    MissedMealBreak = MealBreakMissed,
+    BreakLength = MealBreakLength,
+    BreakTimeLength = MealBreakLength,
+    MealTooLong = MealBreakLength,
+    InvalidMealDuration = MealBreakLength,
 }
 
 [Serializable]
@@ -102,6 +118,11 @@ public enum TimeRecordProblemType
 {
     Record = 0,
     MealBreak = 1,
+    TimeCard = Record,
+    MissingTime = Record,
+    Error = Record,
+    Break = MealBreak,
+    Warning = MealBreak,
 }
 
 /// <summary>

@@ -20,6 +20,14 @@ namespace Fabric.Model.DataObjects
         MealBreak,
         TimeOff,
         Timesheet,
+        Edited,
+        BreakIndicator,
+        MealBreakIndicator,
+        ExternalPunchMarker,
+        AutomaticLunch = AutoLunch,
+        AutomaticLunchDeduction = AutoLunch,
+        AutoLunchWithTimes = EditedAutoLunch,
+        Break = MealBreak,
     }
 
 }

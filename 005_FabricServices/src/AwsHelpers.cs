@@ -27,7 +27,6 @@ public class AwsHelpers
         var config = new AmazonDynamoDBConfig
         {
             Timeout = TimeSpan.FromSeconds(10),
-            ReadWriteTimeout = TimeSpan.FromSeconds(10),
             RetryMode = RequestRetryMode.Standard,
             MaxErrorRetry = 3,
             RegionEndpoint = RegionEndpoint.USEast1,
@@ -41,7 +40,6 @@ public class AwsHelpers
         var config = new AmazonS3Config
         {
             Timeout = TimeSpan.FromSeconds(10),
-            ReadWriteTimeout = TimeSpan.FromSeconds(10),
             RetryMode = RequestRetryMode.Standard,
             MaxErrorRetry = 3,
             RegionEndpoint = RegionEndpoint.USEast1
@@ -51,6 +49,6 @@ public class AwsHelpers
 
     public static async Task<Table> LoadTableAsync(AmazonDynamoDBClient client, string tableName)
     {
-        return await Task.Run(() => Table.LoadTable(client, tableName));
+        return await Task.Run(() => (Table)Table.LoadTable(client, tableName));
     }
 }

@@ -12,7 +12,7 @@ namespace Fabric.Services
         private IAppPrefsService _appPrefsService;
         private IDateTimeService _dateTimeService;
 
-        private DotMode _dotMode = DotMode.Dot;
+        private DotMode _dotMode = DotMode.None;
 
         /// <summary>
         /// Maps English source text to Spanish. The keys are exact English strings, and unknown
@@ -3027,7 +3027,7 @@ namespace Fabric.Services
         }
 
         /// <summary>
-        /// Translates s into the employee's language, masks it if a non-Dot mode is set, then fills
+        /// Translates s into the employee's language, masks it if a masking mode is set, then fills
         /// in args. The lookup key is the English text itself, so s must match a case label
         /// exactly. Case, spacing and punctuation all count.
         /// </summary>
@@ -3058,7 +3058,7 @@ namespace Fabric.Services
 
             // Masking runs after translation, so the mask width matches the translated text that
             // will actually be shown, not the English source.
-            if (_dotMode != DotMode.Dot)
+            if (_dotMode != DotMode.None)
             {
                 result = ReplaceNonInsertions(result, _dotMode);
             }
@@ -3241,12 +3241,12 @@ namespace Fabric.Services
         }
 
         /// <summary>
-        /// DotMode.Dot means no masking and returns s unchanged. Any other mode must have an entry
+        /// DotMode.None means no masking and returns s unchanged. Any other mode must have an entry
         /// in _dotModeMap, or DotModeToChar throws.
         /// </summary>
         public static string ReplaceNonInsertions(string s, DotMode dm)
         {
-            if (dm == DotMode.Dot)
+            if (dm == DotMode.None)
             {
                 return s;
             }

@@ -1,5 +1,4 @@
 using Fabric.Base;
-using Fabric.POCO;
 using Fabric.Services.Data.DeviceToken;
 using Fabric.Model.DataObjects;
 

@@ -23,7 +23,7 @@ namespace Fabric.Services
             _nativeDataService = nativeDataService;
         }
 
-        public async Task<(bool HasMoreItemsAvailable, List<SiteHubFeedEvent> Events)> GetEvents(
+        public async Task<(bool isPastActivityCutoff, List<SiteHubFeedEvent> events)> GetEvents(
             Guid locationId,
             int requestedCount)
         {

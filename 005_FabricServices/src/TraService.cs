@@ -17,7 +17,7 @@ namespace Fabric.Services
         /// Each punch ends the span before it and starts a new one, so every span runs from one
         /// punch to the next punch in time order.
         /// </summary>
-        public (int WorkingMinutes, int MealBreakCount) Reconcile(List<TraPunch> punchHistory)
+        public (int, int) Reconcile(List<TraPunch> punchHistory)
         {
             var spans = new List<TraSpan>();
             TraSpan span = null;

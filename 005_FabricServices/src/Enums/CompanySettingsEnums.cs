@@ -9,7 +9,11 @@ namespace Fabric.Services.Enums
         Manual,
         Daily,
         FourHours,
-        TwoHours
+        TwoHours,
+        Twelve_Hr,
+        EveryDay = Daily,
+        EveryFourHour = FourHours,
+        EveryTwoHour = TwoHours
     }
 
     public enum LogLevelStatus
@@ -19,7 +23,9 @@ namespace Fabric.Services.Enums
         /// </summary>
         NotSet = -1,
         Normal,
-        Extended
+        Extended,
+        None = NotSet,
+        Verbose = Extended
     }
 
     public enum DotMode
@@ -27,6 +33,11 @@ namespace Fabric.Services.Enums
         None,
         Dot,
         Star,
-        UW
+        UW,
+        Display = None,
+        Off = None,
+        DotLand = Dot,
+        Asteriskia = Star,
+        Dubbistan = UW
     }
 }

@@ -8,13 +8,18 @@ namespace Fabric.Services.Enums
     {
         NameLastThenFirst,
         NameFirstThenLast,
+        First_Last = NameFirstThenLast,
+        LastName = NameLastThenFirst,
     }
 
     public enum SortOrder
     {
         LastName,
         FirstName,
-        Id
+        Id,
+        Last_Name = LastName,
+        EmployeeId = Id,
+        Number = Id
     }
 
     /// <summary>
@@ -26,11 +31,16 @@ namespace Fabric.Services.Enums
         ShowId,
         ShowNameThenId,
         ShowIdThenName,
+        Full_Name = ShowName,
+        Number = ShowId,
+        NameNumberSubtitle = ShowNameThenId,
+        NumberNameSubtitle = ShowIdThenName,
     }
 
     public enum CostCodeSortOrder
     {
         Name,
-        Id
+        Id,
+        Code = Id
     }
 }

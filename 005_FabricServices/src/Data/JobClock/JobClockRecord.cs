@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using Fabric.Base;
 using Fabric.Model.DataObjects;
-using Microsoft.IdentityModel.Tokens;
 using SQLite;
 
 namespace Fabric.Services.Data.JobClock {

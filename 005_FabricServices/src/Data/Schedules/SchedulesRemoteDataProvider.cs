@@ -1,4 +1,3 @@
-using Fabric.Base.Network;
 using Fabric.Model.DataObjects;
 using Newtonsoft.Json;
 using Refit;

@@ -28,13 +28,13 @@ namespace Fabric.Services.Data.TimeCard
             return Db.Select<TimeCardRecord>(c => c.EmployeeId == employeeId && c.StartOfWeek >= from && c.StartOfWeek <= to).Select(r => r.Value).ToList();
         }
 
-        public TimeRecord GetById(Guid timeRecordId)
+        public Model.DataObjects.TimeRecord GetById(Guid timeRecordId)
         {
             // Loads and deserializes every stored card; a card with null TimeRecords counts as
             // empty, and the first matching entry wins.
             return Db.Select<TimeCardRecord>()
                 .Select(x => x.Value)
-                .SelectMany(x => x.TimeRecords ?? new List<TimeRecord>())
+                .SelectMany(x => x.TimeRecords ?? new List<Model.DataObjects.TimeRecord>())
                 .Where(x => x.TimeRecordId == timeRecordId)
                 .FirstOrDefault();
         }

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Fabric.Base;
-using Fabric.Services.Data.RemoteDataProviders;
 using Fabric.Services.Data.Shared.Dto;
 using Fabric.Services.Data.TimeCard.Dto;
 using Fabric.Services.Utils;

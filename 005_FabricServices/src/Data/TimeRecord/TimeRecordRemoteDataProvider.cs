@@ -47,9 +47,9 @@ namespace Fabric.Services.Data.TimeRecord
             });
         }
 
-        public async Task<List<TimeCard>> GetForTimeCards(List<Guid> employeeGuids, DateTime startDate, DateTime endDate)
+        public async Task<List<Model.DataObjects.TimeCard>> GetForTimeCards(List<Guid> employeeGuids, DateTime startDate, DateTime endDate)
         {
-            var timeCards = new List<TimeCard>();
+            var timeCards = new List<Model.DataObjects.TimeCard>();
             
             var timeCardDtos = await Get(employeeGuids, startDate, endDate);
             // Whole weeks between the dates, truncated; the loop below runs totalWeeks + 1 times,
@@ -68,7 +68,7 @@ namespace Fabric.Services.Data.TimeRecord
                     // passed in must come back from the service.
                     var timeCardDto = timeCardDtos.TimeRecordsSummary.First(x => x.EmployeeInfo.EmployeeGuid == employeeGuid);
                     var employeeInfo = timeCardDto.EmployeeInfo;
-                    var timeCard = new TimeCard
+                    var timeCard = new Model.DataObjects.TimeCard
                     {
                         Employee = new Model.DataObjects.Employee
                         {

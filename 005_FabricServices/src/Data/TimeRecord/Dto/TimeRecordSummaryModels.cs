@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using TimeRecordTypes = Fabric.Model.DataObjects.TimeRecordType;
 
 namespace Fabric.Services.Data.TimeRecord.Dto
 {

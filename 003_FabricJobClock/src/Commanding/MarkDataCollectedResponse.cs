@@ -1,0 +1,24 @@
+using Fabric.Base;
+
+namespace Fabric.JobClock.Commanding
+{
+    public class MarkDataCollectedResponse : ICommandResponse
+    {
+        /// <summary>
+        /// The clock answers with the ACK alone, so there is nothing to decode.
+        /// </summary>
+        public static ICommandResponse FromBytes(byte[] bytes)
+        {
+            return new MarkDataCollectedResponse();
+        }
+
+        #region Override
+
+        public override string ToString()
+        {
+            return this.ReportAllProperties();
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,8 @@
+namespace Fabric.JobClock.Diagnostics
+{
+    public enum TestResult
+    {
+        Pass,
+        Fail
+    }
+}

@@ -1,0 +1,6 @@
+namespace Fabric.BluetoothLE.Core.EventArgs;
+
+public class DeviceErrorEventArgs : DeviceEventArgs
+{
+    public string ErrorMessage { get; set; }
+}
