@@ -68,5 +68,17 @@ public enum RecordType
     PreviousTime = 5,
     NewTime = 6,
     BluetoothStopped = 7,
-    ClockReset = 8
+    ClockReset = 8,
+    // Marker keytabs (006 JobClock.Utils.RecordTypeForKeytabSerial), and second names 006 uses.
+    INSPECTION_COST = 9,
+    INSPECTION_PAYROLL = 10,
+    INSPECTION_LOCATION = 11,
+    INSPECTION_JOB = 12,
+    INSPECTION_CLIENT = 13,
+    QR_INSPECTION_LOCATION = 14,
+    QR_INSPECTION_CLIENT = 15,
+    QR_INSPECTION_JOB = 16,
+    PAYCODE = 17,
+    OldTime = PreviousTime,
+    Reset = ClockReset,
 }

@@ -254,6 +254,29 @@ public class AnalyticsService : IAnalyticsService
         TimeOffMyRequests,
         [Description("Time Off View Request Screen")]
         TimeOffViewRequest,
+        // Names the view models (006) use: a new event key, or a second name for the same key.
+        [Description("Clock")]
+        CLOCK,
+        [Description("Meal Break")]
+        MEALBREAK,
+        [Description("Approval Detail Screen")]
+        ApprovalDetailPage = ApprovalDetail,
+        [Description("Approval Signature Screen")]
+        ApprovalSignaturePage = ApprovalSignature,
+        [Description("Approval Summary Screen")]
+        Approvals = ApprovalSummary,
+        [Description("Collect Screen")]
+        JobClockCollect = Collect,
+        [Description("Collection Detail Screen")]
+        JobClockCollectionDetail = CollectionDetail,
+        [Description("Collection List Screen")]
+        JobClockCollectionList = CollectionList,
+        [Description("Identify Screen")]
+        JobClockIdentify = Identify,
+        [Description("Sign In Screen")]
+        LoginView = SignIn,
+        [Description("Shift Details Screen")]
+        ScheduleDetails = ShiftDetails,
     }
 
     /// <summary>
@@ -388,7 +411,75 @@ public class AnalyticsService : IAnalyticsService
         ViewButton,
         [Description("Week Selector")]
 		WeekSelector,
-		
+        // Names the view models (006) use: a new event key, or a second name for the same key.
+        [Description("Status Clock Out Button Pressed")]
+        BUTTON_STATUS_CLOCK_OUT_PRESSED,
+        [Description("Status End Meal Break Button Presented")]
+        BUTTON_STATUS_END_MEAL_BREAK_PRESENTED,
+        [Description("Meal Break Path")]
+        MEALBREAK_PATH,
+        [Description("Go Or Stop Button")]
+        GoOrStop,
+        [Description("No Connectivity")]
+        NoConnectivity,
+        [Description("Offline")]
+        Offline,
+        [Description("Select")]
+        Select,
+        [Description("Add Time Button")]
+        AddTimeRecord = AddTimeButton,
+        [Description("Submit Button")]
+        ApprovalSignatureSubmitted = SubmitButton,
+        [Description("Collect Button")]
+        ButtonCollectJobClock = CollectButton,
+        [Description("Identify Button")]
+        ButtonIdentifyJobClock = IdentifyButton,
+        [Description("Assign Button")]
+        ButtonIdentifyJobClockAssign = AssignButton,
+        [Description("Details Button")]
+        ButtonJobClockCollectDetails = DetailsButton,
+        [Description("Details Button")]
+        MyTimeCard = DetailsButton,
+        [Description("Details Button by Supervisor")]
+        EmployeeTimeCard = DetailsButtonSupervisor,
+        [Description("Approve Button")]
+        MyTimeCardApprove = ApproveButton,
+        [Description("Approve Button by Supervisor")]
+        EmployeeTimeCardApprove = ApproveButtonSupervisor,
+        [Description("Unapprove Button")]
+        MyTimeCardUnapprove = UnapproveButton,
+        [Description("Unapprove Button by Supervisor")]
+        EmployeeTimeCardUnapprove = UnapproveButtonSupervisor,
+        [Description("Clock In Button")]
+        ClockIn = ClockInButton,
+        [Description("Others Clocked In Button")]
+        ClockedInViewTap = OthersClockedInButton,
+        [Description("Collection")]
+        CollectJobClock = Collection,
+        [Description("Delete Time Button")]
+        DeleteTimeRecord = DeleteTimeButton,
+        [Description("Edit Time Button")]
+        EditTimeRecord = EditTimeButton,
+        [Description("Employee Selector")]
+        EmployeeChangedFrom = EmployeeSelector,
+        [Description("Assignment")]
+        IdentifiedLocation = Assignment,
+        [Description("Identification")]
+        IdentifyJobClock = Identification,
+        [Description("Recollection")]
+        Intent = Recollection,
+        [Description("Meal Break Button")]
+        MealBreakButtonTap = MealBreakButton,
+        [Description("Pay Period Selector")]
+        PayPeriod = PayPeriodSelector,
+        [Description("Reload Button")]
+        Refresh = ReloadButton,
+        [Description("Reload Button")]
+        ReloadTimeCard = ReloadButton,
+        [Description("Week Selector")]
+        ShowWeekHistory = WeekSelector,
+        [Description("Collection Item")]
+        TimeRecord = CollectionItem,
     }
 
     /// <summary>
@@ -602,6 +693,49 @@ public class AnalyticsService : IAnalyticsService
         [Description("/api/v4/Companies/companyname")]
         GetCompanyName,
         [Description("/api/v4/TimeRecordSummary")]
-        TimeRecordSummary
+        TimeRecordSummary,
+        // Names the view models (006) use: a new event value, or a second name for the same value.
+        [Description("False")]
+        False,
+        [Description("Load")]
+        Load,
+        [Description("Meal Break Multiple")]
+        MEALBREAK_MULTI,
+        [Description("Meal Break Multiple Subset")]
+        MEALBREAK_MULTI_SUBSET,
+        [Description("Meal Break Multiple Not Own")]
+        MEALBREAK_MULTI_NOT_OWN,
+        [Description("Meal Break Own")]
+        MEALBREAK_OWN,
+        [Description("Multiple Employees")]
+        MultipleEmployees,
+        [Description("Never")]
+        Never,
+        [Description("Greater Than Thirty Seconds")]
+        After30Seconds = GreaterThanThirtySeconds,
+        [Description("Less Than Five Seconds")]
+        Within5Seconds = LessThanFiveSeconds,
+        [Description("Five To Thirty Seconds")]
+        Within30Seconds = FiveToThirtySeconds,
+        [Description("Other's time card")]
+        Employee = OthersTimeCard,
+        [Description("Own time card")]
+        Personal = OwnTimeCard,
+        [Description(">50")]
+        FiftyPlus = MoreThanFifty,
+        [Description("Four Weeks")]
+        OneMonth = FourWeeks,
+        [Description("Eight Weeks")]
+        TwoMonths = EightWeeks,
+        [Description("Current To Previous")]
+        Previous = CurrentToPrevious,
+        [Description("For self")]
+        Self = ForSelf,
+        [Description("For self")]
+        SelfSelected = ForSelf,
+        [Description("For other")]
+        NotSelfSelected = ForOther,
+        [Description("Shown")]
+        Show = Shown,
     }
 }

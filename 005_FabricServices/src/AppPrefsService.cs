@@ -738,6 +738,36 @@ namespace Fabric.Services
             }
         }
 
+        /// <summary>
+        /// Host (without scheme) that replaces the AWS endpoints when set; empty keeps the region's.
+        /// </summary>
+        public string AwsApiUrl
+        {
+            get
+            {
+                return _appPrefsAccess.GetString("awsApiUrl", string.Empty);
+            }
+            set
+            {
+                _appPrefsAccess.SetString("awsApiUrl", value);
+            }
+        }
+
+        /// <summary>
+        /// Host (without scheme) that replaces the Google Places address when set.
+        /// </summary>
+        public string GooglePlacesApiUrl
+        {
+            get
+            {
+                return _appPrefsAccess.GetString("googlePlacesApiUrl", string.Empty);
+            }
+            set
+            {
+                _appPrefsAccess.SetString("googlePlacesApiUrl", value);
+            }
+        }
+
         public bool IsFeatureFlagTimeOffEnabled
         {
             get

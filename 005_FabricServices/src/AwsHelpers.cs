@@ -31,6 +31,7 @@ public class AwsHelpers
             MaxErrorRetry = 3,
             RegionEndpoint = RegionEndpoint.USEast1,
         };
+        UseStoredHost(config);
         return new AmazonDynamoDBClient(credentials, config);
     }
     
@@ -44,7 +45,23 @@ public class AwsHelpers
             MaxErrorRetry = 3,
             RegionEndpoint = RegionEndpoint.USEast1
         };
+        config.ForcePathStyle = UseStoredHost(config);
         return new AmazonS3Client(credentials, config);
+    }
+
+    /// <summary>
+    /// A stored AWS host (IAppPrefsService.AwsApiUrl) replaces the region's endpoint; returns whether one is set.
+    /// </summary>
+    private static bool UseStoredHost(ClientConfig config)
+    {
+        var host = Ioc.Container?.GetService<IAppPrefsService>()?.AwsApiUrl;
+        if (string.IsNullOrEmpty(host))
+        {
+            return false;
+        }
+        config.ServiceURL = "https://" + host;
+        config.AuthenticationRegion = RegionEndpoint.USEast1.SystemName;
+        return true;
     }
 
     public static async Task<Table> LoadTableAsync(AmazonDynamoDBClient client, string tableName)

@@ -7,4 +7,6 @@ namespace Fabric.Services;
     {
         iOS,
         Android,
+        // SignInViewModel (006) also names this one.
+        WindowsPhoneStore,
     }

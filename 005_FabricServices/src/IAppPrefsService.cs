@@ -77,6 +77,8 @@ namespace Fabric.Services
 		string V3ApiCustomUrl { get; set; }
 		string V4ApiUrl { get; set; }
 		string V4ApiCustomUrl { get; set; }
+		string AwsApiUrl { get; set; }
+		string GooglePlacesApiUrl { get; set; }
 		bool IsFeatureFlagTimeOffEnabled { get; }
 		bool IsFeatureFlagSchedulesEnabled { get; }
 		string OnlineHelpUrl { get; }

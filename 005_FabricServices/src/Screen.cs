@@ -82,5 +82,22 @@ namespace Fabric.Services
     TimePicker,
     ClockFor,
     ClockForStatus,
+    // Names the view models (006) use: a screen of its own, or a second name for the same screen.
+    ClockForActivity,
+    ClockForConfirm,
+    EmployeeCrewChooser,
+    ApprovalDetails = ApprovalDetail,
+    ApprovalReview = ApprovalSignature,
+    DateChooser = DatePicker,
+    TimeChooser = TimePicker,
+    EmployeeChoose = EmployeeChooser,
+    JobClockCollecting = Collecting,
+    JobClockCollectionDetails = CollectionDetail,
+    RecollectDetails = CollectionDetail,
+    JobClockIdentifying = Identifying,
+    JobClockIdentificationLocationChooser = LocationChooser,
+    MoveLocationChooser = LocationChooser,
+    MealBreakConfirm = MealBreak,
+    SignInJobClock = JobClock,
   }
 }

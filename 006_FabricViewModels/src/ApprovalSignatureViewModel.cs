@@ -181,10 +181,10 @@ namespace Fabric.ViewModels
 			{
 				var result = await _approvalRemoteDataProvider.LegacyChangePayPeriodApproval(employeeId,
 																				 _selectedPayPeriod,
-																				 approved: true,
+																				 approve: true,
 																				 application,
 																				 signature,
-																				 signatureContentType: "image/png",
+																				 mimetype: "image/png",
 					                                                             _approvalType);
 				// The new approval flags go back to the opening screen through the dismissal
 				// extras.

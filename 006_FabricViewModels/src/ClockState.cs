@@ -7,7 +7,12 @@ namespace Fabric.ViewModels
     {
         ClockedIn = 0,
         ClockedOut = 1,
-        OnMealBreak = 2
+        OnMealBreak = 2,
+        // Second names: the TimeClock page (002) and the Android screens (007) use these.
+        Clocked = ClockedIn,
+        Out = ClockedOut,
+        MealBreak = OnMealBreak,
+        OnBreak = OnMealBreak
     }
 
     /// <summary>
@@ -20,6 +25,14 @@ namespace Fabric.ViewModels
         Hidden = 2,
         StartShowing = 3,
         Showing = 4,
-        Shown = 5
+        Shown = 5,
+        // The names TimeClockFragment (007) uses: a tap asks to start showing or hiding, and the
+        // fragment reports its animation and the end state back.
+        TapToHideDetails = StartShowing,
+        AnimatingDetailsIn = Showing,
+        DetailsPanelShowing = Shown,
+        TapToExpandDetails = StartHiding,
+        AnimatingDetailsBack = Hiding,
+        DetailsPanelHidden = Hidden
     }
 }

@@ -151,7 +151,7 @@ namespace Fabric.ViewModels
                         {
                             Timestamp = r.Timestamp,
                             KeytabSerial = serial,
-                            Type = Utils.RecordTypeForKeytabSerial(serial)
+                            Type = ViewModels.JobClock.Utils.RecordTypeForKeytabSerial(serial)
                         });
                 }
 
@@ -186,7 +186,7 @@ namespace Fabric.ViewModels
                 // be built from the app preferences; a null request skips this step.
                 if (config.Model == 2)
                 {
-                    var request = Utils.CreateSetDstRequest(_appPrefsService);
+                    var request = ViewModels.JobClock.Utils.CreateSetDstRequest(_appPrefsService);
                     if (request != null)
                     {
                         await _connector.Invoke(new SetDaylightSavingsTimeCommand(request));

@@ -7,6 +7,10 @@ namespace Fabric.ViewModels
     {
         Empty,
         Solid,
-        Disabled
+        Disabled,
+        // The drawable names TimeClockFragment (007) uses: no fix yet, a fix, location off.
+        LocationN = Empty,
+        outline_gps_fixed_24 = Solid,
+        Database = Disabled
     }
 }

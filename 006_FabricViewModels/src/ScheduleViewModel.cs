@@ -332,7 +332,7 @@ namespace Fabric.ViewModels
         /// Builds one row per selected employee. Someone with no returned schedule gets an empty
         /// placeholder row, so the list still shows everyone who was chosen.
         /// </summary>
-        void Update(IEnumerable<Schedule> schedules)
+        void Update(IEnumerable<Model.DataObjects.Schedule> schedules)
         {
             try
             {
@@ -376,7 +376,7 @@ namespace Fabric.ViewModels
 						var noScheduleText = L("Schedule not available while offline");
 						var updatedText = string.Empty;
 
-                        item = new ScheduleEmployeeModel(new Schedule(), ClockInText, false, noScheduleText, updatedText, _localizationService, _appPrefsService)
+                        item = new ScheduleEmployeeModel(new Model.DataObjects.Schedule(), ClockInText, false, noScheduleText, updatedText, _localizationService, _appPrefsService)
                         {
                             DetailsButtonText = detailsButtonText,
                             ShowDetailsButton = false,

@@ -31,13 +31,13 @@ public class TimeCardItem
     /// <summary>
     /// Dates become midnight, so the range counts whole days.
     /// </summary>
-    public TimeCardItem(IEnumerable<TimeCard> timeCards, DateOnly startDate, DateOnly stopDate, string employeeName, Guid employeeId, ILocalizationService localizationService, IAppPrefsService appPrefsService, IUserPermissionService userPermissionService, bool userHasMealPolicy, bool screenAllowsEditing)
+    public TimeCardItem(IEnumerable<TimeCard> timeCards, DateOnly startDate, DateOnly stopDate, string employeeName, Guid employeeId, ILocalizationService localizationService, IAppPrefsService appPrefsService, IUserPermissionService userPermissionService, bool userHasMealPolicy = false, bool screenAllowsEditing = false)
         : this(timeCards, startDate.ToDateTime(TimeOnly.MinValue), stopDate.ToDateTime(TimeOnly.MinValue), employeeName, employeeId, localizationService, appPrefsService, userPermissionService, userHasMealPolicy, screenAllowsEditing)
     {
        
     }
 
-    public TimeCardItem(IEnumerable<TimeCard> timeCards, DateTime startDate, DateTime stopDate, string employeeName, Guid employeeId, ILocalizationService localizationService, IAppPrefsService appPrefsService, IUserPermissionService userPermissionService, bool userHasMealPolicy, bool screenAllowsEditing)
+    public TimeCardItem(IEnumerable<TimeCard> timeCards, DateTime startDate, DateTime stopDate, string employeeName, Guid employeeId, ILocalizationService localizationService, IAppPrefsService appPrefsService, IUserPermissionService userPermissionService, bool userHasMealPolicy = false, bool screenAllowsEditing = false)
     {
         // Equal start and stop still yield one day; otherwise the stop date is excluded, e.g. Mon
         // to the next Mon gives 7 days.

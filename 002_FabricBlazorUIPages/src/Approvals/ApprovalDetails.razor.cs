@@ -17,7 +17,7 @@ namespace Fabric.Blazor.UI.Pages.Approvals
         #region Properties/Fields
 
         [Inject] IJSRuntime JsRuntime { get; set; }
-        [Inject] private LoaderService.ILoaderService LoaderService { get; set; }
+        [Inject] private Fabric.Services.LoaderService.ILoaderService LoaderService { get; set; }
         [Inject] IUserPermissionService UserPermissionService { get; set; }
         [Inject] private ILocalizationService LocalizationService { get; set; }
         [Inject] private IConnectivityService ConnectivityService { get; set; }

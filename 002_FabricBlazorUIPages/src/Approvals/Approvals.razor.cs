@@ -3,7 +3,7 @@ using Fabric.Blazor.UI.Pages.EmployeePicker;
 using Fabric.Blazor.UI.Shared;
 using Fabric.Model.DataObjects;
 using Fabric.Services;
-using Fabric.Services.AnalyticsService;
+using static Fabric.Services.AnalyticsService;
 using Fabric.Services.Data.Approval;
 using Fabric.Services.Data.PayPeriod;
 using Fabric.Services.Data.UserSession;

@@ -182,7 +182,7 @@ namespace Fabric.Blazor.UI.Pages.CostCodePicker
         /// <summary>
         /// One-second delay, so a search runs only after typing pauses.
         /// </summary>
-        private readonly Timer _searchTimer = new Timer(1000) { AutoReset = false };
+        private readonly System.Timers.Timer _searchTimer = new System.Timers.Timer(1000) { AutoReset = false };
 
         private void CreateViewModels()
         {

@@ -16,6 +16,7 @@ using Fabric.Model.DataObjects;
 using Fabric.ViewModels.Extensions;
 using Fabric.ViewModels.Period;
 using Fabric.ViewModels.Utils;
+using static Fabric.Blazor.UI.Pages.FieldNotes.FieldNotes;
 
 namespace Fabric.Blazor.UI.Pages.FieldNotes;
 

@@ -9,6 +9,7 @@ using Telerik.Blazor.Components;
 using Fabric.Services;
 using Fabric.ViewModels.Utils;
 using Fabric.Blazor.UI.Shared;
+using static Fabric.Blazor.UI.Pages.FieldNotes.FieldNotes;
 
 namespace Fabric.Blazor.UI.Pages.FieldNotes;
 

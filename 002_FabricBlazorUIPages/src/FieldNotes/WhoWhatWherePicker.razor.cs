@@ -17,6 +17,7 @@ using Fabric.Blazor.UI.Pages.EquipmentPicker;
 using Fabric.Blazor.UI.Pages.LocationPicker;
 using Fabric.Blazor.UI.Shared;
 using Fabric.Model.DataObjects;
+using static Fabric.Blazor.UI.Pages.FieldNotes.FieldNotes;
 
 namespace Fabric.Blazor.UI.Pages.FieldNotes;
 

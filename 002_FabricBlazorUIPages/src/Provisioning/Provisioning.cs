@@ -7,7 +7,7 @@ namespace Fabric.Blazor.UI.Pages.Provisioning
     using Telerik.Blazor;
     using Telerik.Blazor.Components;
     using Fabric.Blazor.UI.Components;
-    using Fabric.Base.Ioc;
+    using static Fabric.Base.Ioc;
     using Fabric.Services;
     using Fabric.Blazor.UI.Pages.CloudSettings;
     using Fabric.Base;

@@ -20,7 +20,7 @@ namespace Fabric.Blazor.UI.Pages.Schedules
         [CascadingParameter]
         TelerikNotification NotificationService { get; set; }
 
-        [Inject] LoaderService.ILoaderService _loaderService { get; set; }
+        [Inject] Fabric.Services.LoaderService.ILoaderService _loaderService { get; set; }
         [Inject] ILocalizationService _localizationService { get; set; }
         [Inject] IConnectivityService _connectivityService { get; set; }
         [Inject] ISchedulesRemoteDataProvider _remoteDataProvider { get; set; }

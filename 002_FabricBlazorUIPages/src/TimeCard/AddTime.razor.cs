@@ -104,7 +104,7 @@ public class AddTime : ComponentBase, IDisposable
     private bool _ableToAddToNextWeek;
     private int _equipmentCount;
 
-    public class AddTimeForm
+    public class AddTimeForm : IAddTimeForm
     {
         [Required(ErrorMessage = "Please select a location.")]
         public Guid? LocationId { get; set; }

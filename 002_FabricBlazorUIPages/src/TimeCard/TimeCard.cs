@@ -3,7 +3,7 @@ using Fabric.Model.Constants;
 using Fabric.Model.DataObjects;
 using Fabric.Model.DataObjects.Permissions;
 using Fabric.Services;
-using Fabric.Services.AnalyticsService;
+using static Fabric.Services.AnalyticsService;
 using Fabric.Services.Data.Punch;
 using Fabric.Services.Data.Shared;
 using Fabric.Services.Data.TimeCard;
@@ -29,7 +29,7 @@ using Microsoft.AspNetCore.Components.Web;
 using Telerik.Blazor.Components;
 using Telerik.SvgIcons;
 using Fabric.Blazor.UI.Pages.Shared;
-using static Fabric.Services.AnalyticsService.AnalyticsService;
+using static Fabric.Services.AnalyticsService;
 
 namespace Fabric.Blazor.UI.Pages.TimeCard;
 

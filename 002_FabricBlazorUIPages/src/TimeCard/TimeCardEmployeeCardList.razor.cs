@@ -11,7 +11,7 @@ using Telerik.Blazor.Components.PanelBar.EventArgs;
 using Fabric.Blazor.UI.Pages.TimeCard;
 using Fabric.Services.Interfaces;
 using Fabric.Model.DataObjects;
-using LogService = Fabric.Services.Data.ApiServices.LogService;
+using LogService = Fabric.Services.ILogService;
 
 namespace Fabric.Blazor.UI.Pages.TimeCard;
 

@@ -31,7 +31,7 @@ public class TimesheetWeekSummaryList : ComponentBase
         /// One prefix is shared by the date controls and the employee picker so that their cached
         /// selections belong to the same page.
         /// </summary>
-        private const string PageCachePrefix = nameof(TimesheetsViewModel);
+        private const string PageCachePrefix = "TimesheetsViewModel";
         private (DateOnly startDate, DateOnly endDate) _viewingDateRange;
         private (DateOnly startDate, DateOnly endDate) _fullDateRange;
         private bool _erroredGettingTimesheets;

@@ -9,7 +9,7 @@ using Fabric.Services.Data.UserSession;
 using Fabric.Services.Interfaces;
 using Fabric.Services.LoaderService;
 using Fabric.ViewModels;
-using Fabric.ViewModels.Timesheet.TimesheetWeekOverview;
+using static Fabric.ViewModels.Timesheet.TimesheetWeekOverview;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;

@@ -10,7 +10,7 @@ public static class EmployeeExtensions
     /// Formats the name portion of an employee
     /// </summary>
     /// <returns>Formatted employee name</returns>
-    public static string FormatName(string first, string middle, string last, string suffix, IAppPrefsService appPrefsService)
+    public static string FormatName(this string first, string middle, string last, string suffix, IAppPrefsService appPrefsService)
     {
         // This overload ignores EmployeeShow. Example: "Ana", null, "Ruiz", "Jr" with LastName
         // order gives "Ruiz Jr, Ana".

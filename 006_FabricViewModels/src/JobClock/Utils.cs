@@ -67,9 +67,9 @@ namespace Fabric.ViewModels.JobClock
             // Throws on non-hex input or values beyond 64 bits.
             var bytes = BitConverter.GetBytes(Convert.ToInt64(keytabSerialNumber, 16));
 
-            // Serials without the marker byte are always treated as cost inspection.
+            // Serials without the marker byte are ordinary (employee) keytabs.
             if (bytes[6] != 0xfe)
-                return RecordType.INSPECTION_COST;
+                return RecordType.Keytab;
 
             switch (bytes[5])
             {

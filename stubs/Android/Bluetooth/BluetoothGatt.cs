@@ -29,8 +29,6 @@ namespace Android.Bluetooth
 			new Thread (Run) { IsBackground = true, Name = "gatt " + device.Address }.Start ();
 		}
 
-		public BluetoothDevice Device => device;
-
 		SimulatedPeripheral Peripheral => device.Peripheral;
 
 		internal void Connect ()

@@ -42,7 +42,7 @@ namespace Android.Bluetooth
 		protected internal abstract byte[] OnRead (Guid characteristic);
 
 		/// <summary>True while a central is connected; a connected peripheral stops advertising.</summary>
-		public bool IsConnected {
+		internal bool IsConnected {
 			get { lock (links) return links.Count > 0; }
 		}
 

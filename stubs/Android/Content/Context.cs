@@ -40,7 +40,8 @@ namespace Android.Content
 		/// <summary>Activities asked for through StartActivity, oldest first (the host starts them).</summary>
 		public static readonly List<Intent> StartedActivities = new List<Intent> ();
 
-		public static string AppPackageName { get; set; } = "com.mitato.mobile";
+		/// <summary>The app's package name (the host sets the one its manifest gives).</summary>
+		public static string AppPackageName { get; set; } = "com.example.app";
 		public static string DataDirectory { get; set; } = Path.Combine (Path.GetTempPath (), "android-standin");
 
 		public Context () { }

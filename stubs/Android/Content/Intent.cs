@@ -39,10 +39,18 @@ namespace Android.Content
 		public string GetStringExtra (string name) => extras?.GetString (name);
 		public int GetIntExtra (string name, int defaultValue) => extras == null ? defaultValue : extras.GetInt (name, defaultValue);
 
-		/// <summary>The activity that would handle this intent: one exists for a view of a URI.</summary>
+		/// <summary>The activity that would handle this intent: the named class, or for a view of a URI the given (installed) package or the system.</summary>
 		public ComponentName ResolveActivity (Android.Content.PM.PackageManager pm)
-			=> ComponentType != null ? new ComponentName (Package ?? Context.AppPackageName, ComponentType.FullName)
-				: Action == ActionView && Data != null ? new ComponentName ("android", Data.Scheme) : null;
+		{
+			if (ComponentType != null)
+				return new ComponentName (Context.AppPackageName, ComponentType.FullName);
+			if (Action != ActionView || Data == null)
+				return null;
+			if (Package == null)
+				return new ComponentName ("android", Data.Scheme);
+			lock (Android.Content.PM.PackageManager.Installed)
+				return Android.Content.PM.PackageManager.Installed.ContainsKey (Package) ? new ComponentName (Package, Data.Scheme) : null;
+		}
 	}
 
 	public class ComponentName : Java.Lang.Object

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Android.Runtime
 {
@@ -25,7 +26,7 @@ namespace Android.Runtime
 
 		public static Array GetArray (IntPtr handle, JniHandleOwnership transfer, Type elementType)
 		{
-			var items = (Array) JniFake.Get (handle);
+			var items = (JniFake.Get (handle) as IEnumerable)?.Cast<object> ().ToArray ();
 			if (transfer == JniHandleOwnership.TransferLocalRef)
 				JniFake.Release (handle);
 			if (items == null)

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Java.Interop;
 
 namespace Android.Runtime
@@ -12,6 +13,7 @@ namespace Android.Runtime
 		public sealed class JavaPeer
 		{
 			public string ClassName;
+			public IntPtr Handle;
 			public readonly Dictionary<string, object> Bag = new Dictionary<string, object> ();
 			public IJavaObject Managed;
 		}
@@ -45,7 +47,11 @@ namespace Android.Runtime
 			}
 		}
 
-		public static IntPtr NewPeer (string className) => Add (new JavaPeer { ClassName = className });
+		public static IntPtr NewPeer (string className)
+		{
+			var peer = new JavaPeer { ClassName = className };
+			return peer.Handle = Add (peer);
+		}
 
 		public static object Get (IntPtr handle)
 		{
@@ -69,7 +75,7 @@ namespace Android.Runtime
 				return;
 			lock (table) {
 				if (!table.TryGetValue (handle, out var v) || v is not JavaPeer p)
-					table [handle] = p = new JavaPeer { ClassName = "java/lang/Object" };
+					table [handle] = p = new JavaPeer { ClassName = "java/lang/Object", Handle = handle };
 				p.Managed = managed;
 			}
 		}
@@ -101,21 +107,12 @@ namespace Android.Runtime
 		public static IntPtr ToHandle (object value) => value switch {
 			null => IntPtr.Zero,
 			IJavaObject o => o.Handle,
-			JavaPeer p => FindHandle (p),
-			string or IEnumerable => Add (value is string || value is IList ? value : new ArrayList (((IEnumerable) value) is ICollection c ? c : ToArray ((IEnumerable) value))),
+			JavaPeer p => p.Handle,
+			string s => Add (s),
+			Array a => Add (a.Clone ()),
+			IEnumerable e => Add (new ArrayList (e.Cast<object> ().ToList ())),
 			_ => Add (value),
 		};
-
-		static ICollection ToArray (IEnumerable e) { var l = new ArrayList (); foreach (var x in e) l.Add (x); return l; }
-
-		static IntPtr FindHandle (JavaPeer p)
-		{
-			lock (table)
-				foreach (var kv in table)
-					if (kv.Value == p)
-						return kv.Key;
-			return IntPtr.Zero;
-		}
 
 		internal static unsafe object [] Arguments (string id, JniArgumentValue* args)
 		{

@@ -81,6 +81,7 @@ namespace Android.Views
 		public float Alpha { get => alpha; set => Set (ref alpha, value); }
 		public float Rotation { get => rotation; set => Set (ref rotation, value); }
 		public Drawable Background { get => background; set => Set (ref background, value); }
+		public ColorStateList BackgroundTintList { get; set; }
 		public ViewGroup.LayoutParams LayoutParameters { get => layoutParameters; set => Set (ref layoutParameters, value); }
 		public object Tag { get; set; }
 		public bool IsFocused => focused;

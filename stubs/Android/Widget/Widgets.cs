@@ -227,6 +227,8 @@ namespace Android.Widget
 		protected AdapterView (Context context) : base (context) { }
 		protected AdapterView (Context context, IAttributeSet attrs) : base (context, attrs) { }
 
+		public abstract int SelectedItemPosition { get; }
+
 		public class ItemSelectedEventArgs : EventArgs
 		{
 			public ItemSelectedEventArgs (AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
@@ -273,7 +275,7 @@ namespace Android.Widget
 			set { adapter = value; if (adapter != null && adapter.Count > 0) SetSelection (selected < 0 ? 0 : System.Math.Min (selected, adapter.Count - 1)); }
 		}
 
-		public int SelectedItemPosition => selected;
+		public override int SelectedItemPosition => selected;
 		public Java.Lang.Object SelectedItem => adapter == null || selected < 0 ? null : adapter.GetItem (selected);
 
 		public void SetSelection (int position)

@@ -188,7 +188,7 @@ public partial class CrewAdd : ComponentBase
         public int Page { get; set; }
     }
 
-    private class ListItemViewModel : Employee
+    private class ListItemViewModel : Fabric.Model.DataObjects.Employee
     {
         public string EmployeeName { get; set; } = string.Empty;
         public bool IsSelected { get; set; }

@@ -30,7 +30,7 @@ public class CrewDetails : ComponentBase
     private bool _isLocalCrew = false;
 
     private Group Crew { get; set; }
-    private List<Employee> CrewMembers { get; set; }
+    private List<Fabric.Model.DataObjects.Employee> CrewMembers { get; set; }
 
 
     protected override void OnInitialized()

@@ -41,7 +41,7 @@ public class EquipmentAdd : ComponentBase
 
     private readonly AddEquipmentForm _equipmentFormModel = new();
 
-    private List<Location> _locations = [];
+    private List<Fabric.Model.DataObjects.Location> _locations = [];
     
     private List<EquipmentType> _equipmentTypes = [];
     

@@ -6,6 +6,8 @@ namespace Fabric.Services.Data.Approval
     public enum ApprovalType
     {
         Employee   = 0,
-        Supervisor = 1
+        Supervisor = 1,
+        MyTimeCard = Employee,
+        EmployeeTimeCard = Supervisor,
     }
 }

@@ -36,7 +36,8 @@ public class GoogleNearbyRemoteDataProvider : BaseRemoteDataProvider, IGoogleNea
 
 	public async Task<IEnumerable<Model.DataObjects.Business>> Search(string term, double latitude, double longitude)
 	{
-		var client = new HttpClient(new HttpLoggingHandler()) { BaseAddress = new Uri(Url) };
+		var host = _appPrefsService.GooglePlacesApiUrl;
+		var client = new HttpClient(new HttpLoggingHandler()) { BaseAddress = new Uri(string.IsNullOrEmpty(host) ? Url : "https://" + host) };
 		IApiServiceGoogleNearby service = RestService.For<IApiServiceGoogleNearby>(client);
 
 		_analyticsService.Custom(AnalyticsService.Feature.App, AnalyticsService.Property.APICall, AnalyticsService.Value.SearchForBusinesses);

@@ -33,10 +33,10 @@ namespace Android.Content.Res
 		/// <summary>The app's res folder (layout/, values/, ...).</summary>
 		public static string ResourceDirectory { get; private set; }
 
-		/// <summary>Takes the ids of an R-style class (nested classes Id, Layout, Color, Dimension, Drawable, Attribute ... of int constants).</summary>
+		/// <summary>Takes the ids of an R-style class (nested classes Id, Layout, Color, Dimension, Drawable, Attribute ... of int constants; Styleable holds indexes, not ids).</summary>
 		public static void AddIds (Type resourceClass)
 		{
-			foreach (var nested in resourceClass.GetNestedTypes ()) {
+			foreach (var nested in resourceClass.GetNestedTypes ().Where (n => n.Name != "Styleable")) {
 				var type = nested.Name switch { "Dimension" => "dimen", "Attribute" => "attr", var n => n.ToLowerInvariant () };
 				foreach (var f in nested.GetFields (BindingFlags.Public | BindingFlags.Static).Where (f => f.FieldType == typeof (int)))
 					Add (type, f.Name, (int) f.GetValue (null));
@@ -71,6 +71,12 @@ namespace Android.Content.Res
 					Add (type, name, id = ++nextId);
 				return id;
 			}
+		}
+
+		/// <summary>The id of a resource the app has, or 0.</summary>
+		public static int Find (string type, string name)
+		{
+			lock (ids) return ids.TryGetValue ((type, name), out var id) ? id : 0;
 		}
 
 		public static (string type, string name)? NameOf (int id)

@@ -24,7 +24,7 @@ namespace Android.Content.Res
 		public Configuration Configuration { get; } = new Configuration ();
 		public DisplayMetrics DisplayMetrics { get; } = new DisplayMetrics { WidthPixels = 1080, HeightPixels = 1920 };
 
-		public int GetIdentifier (string name, string defType, string defPackage) => ResourceTable.IdOf (defType, name);
+		public int GetIdentifier (string name, string defType, string defPackage) => ResourceTable.Find (defType, name);
 
 		public int GetDimensionPixelSize (int id) => (int) Math.Round (ResourceTable.Value<float> (id, "dimen"));
 		public int GetColor (int id, Theme theme) => ResourceTable.Value<int> (id, "color");

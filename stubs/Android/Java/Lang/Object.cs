@@ -41,6 +41,9 @@ namespace Java.Lang
 		public T JavaCast<T> () where T : class => this as T ?? throw new InvalidCastException ($"{GetType ()} is not {typeof (T)}");
 
 		public virtual void Dispose () { }
-		public override string ToString () => base.ToString ();
+
+		public static implicit operator Object (int value) => new Integer (value);
+		public static implicit operator Object (double value) => new Double (value);
+		public static implicit operator Object (string value) => value == null ? null : new String (value);
 	}
 }
