@@ -259,6 +259,21 @@ public class AnalyticsService : IAnalyticsService
         CLOCK,
         [Description("Meal Break")]
         MEALBREAK,
+        // Names the Blazor pages (002) use: a new event key.
+        [Description("Location Form")]
+        FormLocation,
+        [Description("Location Picker Screen")]
+        LocationPicker,
+        [Description("Punch Delete")]
+        PunchDelete,
+        [Description("Punch Delete Punch")]
+        PunchDeletePunch,
+        [Description("Time Off Screen")]
+        TimeOff,
+        [Description("Time Off Approve Request Button")]
+        TimeOffApproveRequestButtonTap,
+        [Description("Time Off Plan")]
+        TimeOffPlan,
         [Description("Approval Detail Screen")]
         ApprovalDetailPage = ApprovalDetail,
         [Description("Approval Signature Screen")]
@@ -277,6 +292,23 @@ public class AnalyticsService : IAnalyticsService
         LoginView = SignIn,
         [Description("Shift Details Screen")]
         ScheduleDetails = ShiftDetails,
+        // Second names the Blazor pages (002) use for the same key.
+        [Description("Approval Detail Screen")]
+        ApprovalPerEmployeePage = ApprovalDetail,
+        [Description("Approval Summary Screen")]
+        ApprovalsOverview = ApprovalSummary,
+        [Description("Notification Settings Screen")]
+        NotificationsSettings = NotificationSettings,
+        [Description("Scheduler (new) Attachments Screen")]
+        ScheduleAttachment = SchedulesAttachments,
+        [Description("SiteHub Location List Screen")]
+        SitehubList = SiteHubLocationList,
+        [Description("Scheduler (new) Screen")]
+        TimeoffShifts = Schedules,
+        [Description("Scheduler (new) Detail Screen")]
+        TimeoffShiftsDetail = SchedulesDetail,
+        [Description("Timesheet Screen")]
+        Timesheets = Timesheet,
     }
 
     /// <summary>
@@ -426,6 +458,35 @@ public class AnalyticsService : IAnalyticsService
         Offline,
         [Description("Select")]
         Select,
+        // Names the Blazor pages (002) use: a new event key.
+        [Description("Approve Request")]
+        ApproveRequest,
+        [Description("Cancel Request")]
+        CancelRequest,
+        [Description("Deny Request")]
+        DenyRequest,
+        [Description("Edit Update Form")]
+        EditUpdateForm,
+        [Description("Employee Selector Okay")]
+        EmployeeSelectorOkay,
+        [Description("Employees Selected")]
+        EmployeesSelected,
+        [Description("Manage Direct Report")]
+        ManageDirectReport,
+        [Description("Online")]
+        Online,
+        [Description("Punch Detail")]
+        PunchDetail,
+        [Description("Select Day")]
+        SelectDay,
+        [Description("Reapprove Button")]
+        TimeCardReapproveEmployee,
+        [Description("Reapprove Button by Supervisor")]
+        TimeCardReapproveSup,
+        [Description("Time Off")]
+        TimeOff,
+        [Description("Type")]
+        Type,
         [Description("Add Time Button")]
         AddTimeRecord = AddTimeButton,
         [Description("Submit Button")]
@@ -480,6 +541,47 @@ public class AnalyticsService : IAnalyticsService
         ShowWeekHistory = WeekSelector,
         [Description("Collection Item")]
         TimeRecord = CollectionItem,
+        // Second names the Blazor pages (002) use for the same key.
+        [Description("Approve Button")]
+        ApprovalActionApprove = ApproveButton,
+        [Description("Details Button")]
+        ApprovalsOverviewSelfDetail = DetailsButton,
+        [Description("Details Button by Supervisor")]
+        ApprovalsOverviewSupervisorDetail = DetailsButtonSupervisor,
+        [Description("Directions Button")]
+        Directions = DirectionsButton,
+        [Description("Directions Button")]
+        GetDirections = DirectionsButton,
+        [Description("Number of employees")]
+        EmployeeCount = NumberOfEmployees,
+        [Description("Hospital Item")]
+        Hospital = HospitalItem,
+        [Description("Hospitals Button")]
+        Hospitals = HospitalsButton,
+        [Description("Restaurant Item")]
+        Restaurant = RestaurantItem,
+        [Description("Restaurants Button")]
+        Restaurants = RestaurantsButton,
+        [Description("Offline")]
+        IsOffline = Offline,
+        [Description("More Button")]
+        More = MoreButton,
+        [Description("More Button")]
+        ShowMore = MoreButton,
+        [Description("Submit Button")]
+        SubmitApprovalButton = SubmitButton,
+        [Description("Delete Time Button")]
+        TC_DeleteButton = DeleteTimeButton,
+        [Description("Approve Button")]
+        TimeCardApproveEmployee = ApproveButton,
+        [Description("Approve Button by Supervisor")]
+        TimeCardApproveSup = ApproveButtonSupervisor,
+        [Description("Time Off")]
+        Timeoff = TimeOff,
+        [Description("Update Button")]
+        UpdateSchedule = UpdateButton,
+        [Description("View Attachment Button")]
+        ViewedAttachmentsFromEventDetails = ViewAttachmentButton,
     }
 
     /// <summary>
@@ -711,6 +813,25 @@ public class AnalyticsService : IAnalyticsService
         MultipleEmployees,
         [Description("Never")]
         Never,
+        // Names the Blazor pages (002) use: a new event key.
+        [Description("Load Attachment Failure")]
+        LoadAttachmentFailure,
+        [Description("Not OK")]
+        NotOK,
+        [Description("Submitted")]
+        Submitted,
+        [Description("True")]
+        True,
+        [Description("Time Card Delete Direct Report")]
+        TimeCardDeleteDirectReport,
+        [Description("Time Card Delete Meal Break")]
+        TimeCardDeleteMealBreak,
+        [Description("Time Card Delete My Time")]
+        TimeCardDeleteMyTime,
+        [Description("Time Card Multi Select Direct Report")]
+        TimeCardMultiSelectDirectReport,
+        [Description("Time Off Plan")]
+        TimeoffPlan,
         [Description("Greater Than Thirty Seconds")]
         After30Seconds = GreaterThanThirtySeconds,
         [Description("Less Than Five Seconds")]
@@ -737,5 +858,24 @@ public class AnalyticsService : IAnalyticsService
         NotSelfSelected = ForOther,
         [Description("Shown")]
         Show = Shown,
+        // Second names the Blazor pages (002) use for the same key.
+        [Description("0-10")]
+        TenOrLess = ZeroToTen,
+        [Description("11-20")]
+        Eleven_Twenty = ElevenToTwenty,
+        [Description("21-30")]
+        TwentyOne_Thirty = TwentyOneToThirty,
+        [Description("31-40")]
+        ThirtyOne_Forty = ThirtyOneToForty,
+        [Description("41-50")]
+        FortyOne_Fifty = FortyOneToFifty,
+        [Description("Less Than Five Seconds")]
+        TimeLT5 = LessThanFiveSeconds,
+        [Description("Five To Thirty Seconds")]
+        Time5_30 = FiveToThirtySeconds,
+        [Description("Greater Than Thirty Seconds")]
+        TimeGT30 = GreaterThanThirtySeconds,
+        [Description("For other")]
+        Other = ForOther,
     }
 }

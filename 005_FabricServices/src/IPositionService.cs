@@ -11,7 +11,11 @@ namespace Fabric.Services
         Inaccurate,
         DeviceOff,
         Unauthorized,
-        NoPosition
+        NoPosition,
+        // Second names the Blazor pages (002) use.
+        FixAcquired = Accurate,
+        Acquiring = NoPosition,
+        Denied = Unauthorized
     }
 
 	/// <summary>

@@ -326,39 +326,17 @@ namespace Fabric.ViewModels
             };
         }
 
-        private Extras ClockEventExtras()
-        {
-            var extras = new Extras();
-            extras.Put("employeeGuid", _appPrefsService.EmployeeGuid.ToString().ToUpper());
-            extras.Put("employeeName", _appPrefsService.EmployeeName);
-            return extras;
-        }
-
-        /// <summary>
-        /// Opens the clock-in screen; the enabled defaults go along so it starts on them.
-        /// </summary>
+        /// <summary>Opens the host's clock-in screen for the signed-in employee.</summary>
         private void ClockIn()
         {
             _analyticsService.Tap(AnalyticsService.Feature.TimeClock, AnalyticsService.Property.GoButton);
-            var extras = ClockEventExtras();
-            extras.Put("clockInAnalyticsFeature", AnalyticsService.Feature.TimeClock.StringValueOf());
-            if (_appPrefsService.DefaultLocationEnabled && !string.IsNullOrEmpty(_appPrefsService.DefaultLocationGuid))
-            {
-                extras.Put("jobsiteName", _appPrefsService.DefaultLocationName);
-                extras.Put("jobsiteGuid", _appPrefsService.DefaultLocationGuid);
-            }
-            if (_appPrefsService.DefaultCostCodeEnabled && !string.IsNullOrEmpty(_appPrefsService.DefaultCostCodeGuid))
-            {
-                extras.Put("activityName", _appPrefsService.DefaultCostCodeName);
-                extras.Put("activityGuid", _appPrefsService.DefaultCostCodeGuid);
-            }
-            _navigationService.Present(Id, Screen.ClockIn, extras);
+            _navigationService.Present(Id, Screen.ClockIn, Extras.Create("clockInAnalyticsFeature", AnalyticsService.Feature.TimeClock.StringValueOf()));
         }
 
         private void ClockOut()
         {
             _analyticsService.Tap(AnalyticsService.Feature.TimeClock, AnalyticsService.Property.StopButton);
-            PresentClockOut(false);
+            _navigationService.Present(Id, Screen.ClockOut, Extras.Empty);
         }
 
         /// <summary>
@@ -368,27 +346,15 @@ namespace Fabric.ViewModels
         private void ClockOutOverride()
         {
             _analyticsService.Tap(AnalyticsService.Feature.TimeClock, AnalyticsService.Property.OverrideButton);
-            PresentClockOut(true);
-        }
-
-        private void PresentClockOut(bool isOverride)
-        {
-            var extras = ClockEventExtras();
-            if (_locationId != Guid.Empty)
-            {
-                extras.Put("jobsiteGuid", _locationId.ToString().ToUpper());
-            }
-            if (isOverride)
-            {
-                extras.Put("isOverride", true);
-            }
-            _navigationService.Present(Id, Screen.ClockOut, extras);
+            _navigationService.Present(Id, Screen.ClockOut, Extras.Create("isOverride", true));
         }
 
         private void MealBreak()
         {
             _analyticsService.Tap(AnalyticsService.Feature.TimeClock, AnalyticsService.Property.MealBreakButton);
-            var extras = ClockEventExtras();
+            var extras = new Extras();
+            extras.Put("employeeGuid", _appPrefsService.EmployeeGuid.ToString().ToUpper());
+            extras.Put("employeeName", _appPrefsService.EmployeeName);
             extras.Put("mealBreakAnalyticsFeature", AnalyticsService.Feature.TimeClock.StringValueOf());
             if (ClockState == ClockState.OnMealBreak)
             {

@@ -12,7 +12,7 @@ public static class Places
             if (string.IsNullOrEmpty(http.Request.Headers["X-Goog-Api-Key"])) return Results.StatusCode(StatusCodes.Status403Forbidden);
             var mask = http.Request.Headers["X-Goog-FieldMask"].ToString();
             if (mask.Length == 0) return Results.BadRequest("FieldMask is a required parameter.");
-            var request = await JsonNode.ParseAsync(http.Request.Body);
+            if (await JsonNode.ParseAsync(http.Request.Body) is not JsonObject request) return Results.BadRequest("Invalid JSON payload: the body must be an object.");
             var circle = request["locationRestriction"]?["circle"];
             if (circle?["center"] == null) return Results.BadRequest("locationRestriction.circle is required.");
             var (latitude, longitude) = ((double)circle["center"]["latitude"], (double)circle["center"]["longitude"]);

@@ -24,6 +24,8 @@ public static class ServerApp
         builder.Logging.SetMinimumLevel(LogLevel.Warning);
         var store = new Store(config["data"] ?? Path.Combine(AppContext.BaseDirectory, "data.json"));
         builder.Services.AddSingleton(store);
+        // Enums come as names (as Refit sends them by default) or as numbers.
+        builder.Services.ConfigureHttpJsonOptions(json => json.SerializerOptions.Converters.Add(new System.Text.Json.Serialization.JsonStringEnumConverter()));
 
         var app = builder.Build();
         // One call at a time, so the handlers share the store without further locking.

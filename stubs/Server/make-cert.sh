@@ -4,6 +4,8 @@
 # existing certificate is kept.
 set -euo pipefail
 cd "$(dirname "$0")"
+command -v openssl >/dev/null && command -v update-ca-certificates >/dev/null ||
+  { apt-get update -qq && apt-get install -y -qq openssl ca-certificates >/dev/null; }
 mkdir -p cert
 if [ ! -f cert/server.crt ] || [ ! -f cert/server.key ]; then
   openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=Fabric stand-in authority" \

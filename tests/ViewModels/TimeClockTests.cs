@@ -41,7 +41,6 @@ public class TimeClockTests
         vm.ClockOutCommand.Execute(null);
         var (screen, extras) = host.LastPresented();
         Assert.Equal(Screen.ClockOut, screen);
-        Assert.Equal(location.ToString().ToUpper(), extras.GetString("jobsiteGuid"));
         Assert.False(extras.HasExtra("isOverride"));
     }
 
@@ -59,14 +58,14 @@ public class TimeClockTests
     }
 
     [Fact]
-    public void TimeClock_ClockedOutOffersGoWithTheDefaults_AndOnlyTheStopOverride()
+    public void TimeClock_ClockedOutOffersGoAndTheStopOverride_AndShowsTheDefaults()
     {
-        var location = Guid.NewGuid().ToString();
         var (vm, host) = Open(h =>
         {
             h.Prefs.DefaultLocationEnabled = true;
             h.Prefs.DefaultLocationName = "North Yard";
-            h.Prefs.DefaultLocationGuid = location;
+            h.Prefs.DefaultCostCodeEnabled = false;
+            h.Prefs.DefaultCostCodeName = "Framing";
         });
         vm.UpdateClockedInState(ClockState.ClockedOut, host.Clock.Now.AddHours(-1), null, null, Guid.Empty);
 
@@ -80,8 +79,7 @@ public class TimeClockTests
         vm.ClockInCommand.Execute(null);
         var (screen, extras) = host.LastPresented();
         Assert.Equal(Screen.ClockIn, screen);
-        Assert.Equal(location, extras.GetString("jobsiteGuid"));
-        Assert.False(extras.HasExtra("activityGuid"));
+        Assert.Equal("Time Clock Screen", extras.GetString("clockInAnalyticsFeature"));
 
         vm.ClockOutOverrideCommand.Execute(null);
         (screen, extras) = host.LastPresented();

@@ -78,7 +78,7 @@ namespace Fabric.Blazor.UI.Pages.Approvals
                 var timecards = await this.TimeCardDataProvider.GetTimeCards(new List<Guid>
             {
                 EmployeeGuid
-            }, PayPeriodStartDate, PayPeriodEndDate, PayPeriodStartDate.DayOfWeek);
+            }, PayPeriodStartDate, PayPeriodEndDate, PayPeriodStartDate.DayOfWeek, true);
 
                 // The end passed here is one day past PayPeriodEndDate. For example, Mar 14
                 // becomes Mar 15.

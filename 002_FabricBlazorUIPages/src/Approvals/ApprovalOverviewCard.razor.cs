@@ -83,7 +83,7 @@ namespace Fabric.Blazor.UI.Pages.Approvals
         {
             // The analytics property records whether details were opened from the employee's own
             // card or from a supervised employee's card.
-            Fabric.Services.AnalyticsService.Tap(Fabric.Services.AnalyticsService.Feature.ApprovalsOverview, _isSelf ? Fabric.Services.AnalyticsService.Property.ApprovalsOverviewSelfDetail : Fabric.Services.AnalyticsService.Property.ApprovalsOverviewSupervisorDetail);
+            AnalyticsService.Tap(Fabric.Services.AnalyticsService.Feature.ApprovalsOverview, _isSelf ? Fabric.Services.AnalyticsService.Property.ApprovalsOverviewSelfDetail : Fabric.Services.AnalyticsService.Property.ApprovalsOverviewSupervisorDetail);
             // The route carries the employee id and both period dates, so the detail page can be
             // addressed without this card's state.
             NavigationManager.NavigateTo($"/approvals/details/{PayPeriodSummary.Employee.Id}/{PayPeriodSummary.StartDate.ToPathParameter()}/{PayPeriodSummary.StopDate.ToPathParameter()}");

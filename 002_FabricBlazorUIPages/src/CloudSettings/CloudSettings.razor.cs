@@ -243,7 +243,7 @@ public class CloudSettings : ComponentBase
         AppPrefsService.EnvironmentName = option.Name;      
         // Production, at value 0, maps to 0 and every other environment maps to 1. For example,
         // QA5 (3) gives 1.
-        AppPrefsService.AwsEnvironment = (SelectedEnvironmentIndex != 0) ? 1U : 0;
+        AppPrefsService.AwsEnvironment = (SelectedEnvironmentIndex != 0) ? 1 : 0;
 
         // For Other, this writes the custom URLs back into both the active and the custom
         // preferences. For presets, only the active URLs change.

@@ -10,7 +10,7 @@ public static class SchedulesHelpers
     /// Language codes: 1 picks Spanish, 2 picks French; any other value, including 0, yields
     /// English. A null translation also falls back to English, but an empty string is used as is.
     /// </summary>
-    public static string TitleForLanguage(ScheduleEvent scheduleEvent, int employeeLanguage)
+    public static string TitleForLanguage(this ScheduleEvent scheduleEvent, int employeeLanguage)
     {
         string title = scheduleEvent.TitleEnglish;
 
@@ -46,7 +46,7 @@ public static class SchedulesHelpers
     /// Statuses outside the six listed map to an empty string rather than throwing, so a newly
     /// added RequestStatus shows a blank label until a case is added here.
     /// </summary>
-    public static string LocalizeTimeOffStatusText(RequestStatus status, ILocalizationService localizationService)
+    public static string LocalizeTimeOffStatusText(this RequestStatus status, ILocalizationService localizationService)
     {
         return status switch
         {

@@ -144,7 +144,7 @@ public class TimeOffRequest : ComponentBase
         _employee = NativeDataService.FetchAllEmployees().FirstOrDefault(x => x.EmployeeId == Request.EmployeeGuid);
         // A null or empty approver id skips the lookup, so the decision card shows blank approver
         // name and number.
-        _approver = Request.ApproverApplicationUserId is null or Guid.Empty ? null :
+        _approver = Request.ApproverApplicationUserId is null || Request.ApproverApplicationUserId == Guid.Empty ? null :
             NativeDataService.FetchAllEmployees().FirstOrDefault(x =>
             x.EmployeeId == Request.ApproverApplicationUserId);
         // If no employee matches Request.EmployeeGuid, the title shows only the "Request:" prefix.

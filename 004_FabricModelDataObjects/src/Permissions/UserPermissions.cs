@@ -241,5 +241,17 @@ namespace Fabric.Model.DataObjects.Permissions
         [MobilePermission(52, 4503599627370496, "RestrictClockingOutNetworkTime")]
         RestrictClockingOutNetworkTime = (1L << 52),
 
+        /// <summary>
+        /// Client has access to the hours-based timesheets (Blazor timesheet page)
+        /// </summary>
+        [MobilePermission(53, 9007199254740992, "Timesheets")]
+        Timesheets = (1L << 53),
+
+        /// <summary>
+        /// Second name of CanViewTimeCard that the Blazor pages use.
+        /// </summary>
+        [MobilePermission(25, 33554432, "ViewMobileTimeCard")]
+        ViewTimeCard = CanViewTimeCard,
+
     }
 }

@@ -32,6 +32,25 @@ namespace Fabric.Model.DataObjects.TimeOff
 		VotingTime = 8,
 		[Description("Other Time Off")]
 		OtherTimeOff = 9,
+		// Second names the Blazor pages (002) use, with the same label.
+		[Description("Personal Time Off")]
+		PaidTimeOff = PersonalTimeOff,
+		[Description("Sick Time")]
+		SickLeave = SickTime,
+		[Description("Jury Duty")]
+		Jury = JuryDuty,
+		[Description("Bereavement Leave")]
+		Bereavement = BereavementLeave,
+		[Description("Unpaid Time")]
+		Unpaid = UnpaidTime,
+		[Description("Parental Leave")]
+		Parental = ParentalLeave,
+		[Description("Military Leave")]
+		MilitaryDuty = MilitaryLeave,
+		[Description("Voting Time")]
+		VOT = VotingTime,
+		[Description("Other Time Off")]
+		Other = OtherTimeOff,
 		[Description("User Defined")]
 		UserDefined = 999
 

@@ -10,6 +10,11 @@ namespace Fabric.Model.DataObjects.TimeOff
         Completed = 3,
         Denied = 4,
         Expired = 5,
-        Canceled = 6
+        Canceled = 6,
+        /// <summary>
+        /// A new request on its way to the server, which notifies the approvers and makes it
+        /// Pending.
+        /// </summary>
+        PendingNotification = 7
     }
 }

@@ -28,7 +28,7 @@ public static class EmployeeExtensions
     /// With number "42", NumberNameSubtitle gives "42 (Ana Ruiz)" and NameNumberSubtitle gives "Ana
     /// Ruiz (42)". Under Number or NumberNameSubtitle, a null number falls back to the plain name.
     /// </summary>
-    public static string FormatName(string first, string middle, string last, string suffix, string employeeNumber, IAppPrefsService appPrefsService)
+    public static string FormatName(this string first, string middle, string last, string suffix, string employeeNumber, IAppPrefsService appPrefsService)
     {
         var showFormat = appPrefsService.EmployeeShow;
         var displayOrder = appPrefsService.EmployeeDisplayOrder;

@@ -75,13 +75,13 @@ public partial class CrewAdd : ComponentBase
 
      private void SetListItems()
      {
-         IList<Employee> items = NativeDataService.FetchEmployeesInViewset();
+         IList<Fabric.Model.DataObjects.Employee> items = NativeDataService.FetchEmployeesInViewset();
          // Only a non-empty CrewId means edit mode; null and Guid.Empty both load as a new crew
          // with nothing pre-selected.
          if (CrewId != null && CrewId != Guid.Empty)
          {
              Group? group = NativeDataService.FetchEmployeeGroups().FirstOrDefault(e => e.GroupGuid == CrewId!.Value);
-             IList<Employee> employees = NativeDataService.FetchEmployeesInGroup(CrewId!.Value);
+             IList<Fabric.Model.DataObjects.Employee> employees = NativeDataService.FetchEmployeesInGroup(CrewId!.Value);
              // If the group is not found, the name stays empty and the Required rule blocks
              // saving.
              _addCrewForm.CrewName = group?.GroupName ?? "";

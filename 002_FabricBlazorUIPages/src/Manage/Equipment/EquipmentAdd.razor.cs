@@ -244,7 +244,7 @@ public class EquipmentAdd : ComponentBase
                 item.CloseElement();
                 // TextField and ValueField are resolved by property name on Location, so renaming
                 // Name or Id breaks the list. Value is Guid? so that no selection is null.
-                item.OpenComponent<TelerikDropDownList<Location, Guid?>>(138);
+                item.OpenComponent<TelerikDropDownList<Fabric.Model.DataObjects.Location, Guid?>>(138);
                 item.AddComponentParameter(139, "Data", _locations);
                 item.AddComponentParameter(140, "TextField", "Name");
                 item.AddComponentParameter(141, "ValueField", "Id");

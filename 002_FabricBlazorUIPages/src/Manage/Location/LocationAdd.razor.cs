@@ -93,4 +93,14 @@ public partial class LocationAdd : ComponentBase
     }
 
     private string L(string s, params object[] args) => LocalizationService.Localize(s, args);
+
+    /// <summary>
+    /// The localized validation messages of one form field, for use inline in the markup.
+    /// </summary>
+    private RenderFragment LocalizeTelerikValidationMessage<TValue>(System.Linq.Expressions.Expression<Func<TValue>> field) => builder =>
+    {
+        builder.OpenComponent<Fabric.Blazor.UI.Pages.Shared.LocalizeTelerikValidationMessage<TValue>>(0);
+        builder.AddComponentParameter(1, "For", field);
+        builder.CloseComponent();
+    };
 }

@@ -55,7 +55,7 @@ public class GoogleNearbyRemoteDataProvider : BaseRemoteDataProvider, IGoogleNea
 		};
 		var auth = _appPrefsService.EnvironmentId == 0 ? AuthProdKey : AuthQAKey;
 
-		var businessResponse = await service.SearchForBusinesses(auth, Mask, jsonContent: JsonConvert.SerializeObject(request));
+		var businessResponse = await service.SearchForBusinesses(auth, Mask, jsonContent: request);
 		return businessResponse.places.Select(business => new Model.DataObjects.Business {
 			Name = business.displayName.text,
 			Rating = business.rating,
@@ -69,7 +69,7 @@ public class GoogleNearbyRemoteDataProvider : BaseRemoteDataProvider, IGoogleNea
 internal interface IApiServiceGoogleNearby
 {
 	[Post("/v1/places:searchNearby")]
-	Task<Response> SearchForBusinesses([Header("X-Goog-Api-Key")] string authKey, [Header("X-Goog-FieldMask")] string fieldMask, [Body(BodySerializationMethod.Json)] string jsonContent);
+	Task<Response> SearchForBusinesses([Header("X-Goog-Api-Key")] string authKey, [Header("X-Goog-FieldMask")] string fieldMask, [Body(BodySerializationMethod.Json)] Request jsonContent);
 }
 
 internal class Request

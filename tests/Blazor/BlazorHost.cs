@@ -1,0 +1,209 @@
+using System.Reflection;
+using Bunit;
+using Fabric.Blazor.UI;
+using Fabric.Blazor.UI.Shared;
+using Fabric.Core;
+using Fabric.Services;
+using Fabric.Services.Data;
+using Fabric.Services.Data.Approval;
+using Fabric.Services.Data.Company;
+using Fabric.Services.Data.CostCode;
+using Fabric.Services.Data.DeviceToken;
+using Fabric.Services.Data.Employee;
+using Fabric.Services.Data.EmployeeState;
+using Fabric.Services.Data.Equipment;
+using Fabric.Services.Data.Google;
+using Fabric.Services.Data.JobClock;
+using Fabric.Services.Data.Keytab;
+using Fabric.Services.Data.Location;
+using Fabric.Services.Data.NotificationSettings;
+using Fabric.Services.Data.PayPeriod;
+using Fabric.Services.Data.Policy;
+using Fabric.Services.Data.Punch;
+using Fabric.Services.Data.Schedule;
+using Fabric.Services.Data.Schedules;
+using Fabric.Services.Data.TimeCard;
+using Fabric.Services.Data.TimeOff;
+using Fabric.Services.Data.TimeRecord;
+using Fabric.Services.Data.Timesheet;
+using Fabric.Services.Data.UserSession;
+using Fabric.Services.Interfaces;
+using Fabric.Services.LoaderService;
+using Fabric.Tests.Services;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Routing;
+using Microsoft.Extensions.DependencyInjection;
+using Telerik.Blazor.Services;
+
+namespace Fabric.Tests.Blazor;
+
+/// <summary>Any interface: answers set by method name, empty lists for collections, defaults otherwise; calls are recorded.</summary>
+public class Stub<T> : DispatchProxy where T : class
+{
+    readonly Dictionary<string, Func<object[], object>> _answers = new();
+    public List<(string Method, object[] Args)> Calls { get; } = new();
+    public T Instance => (T)(object)this;
+
+    public static Stub<T> New() => (Stub<T>)(object)Create<T, Stub<T>>();
+
+    public Stub<T> On(string method, Func<object[], object> answer) { _answers[method] = answer; return this; }
+    public Stub<T> On(string method, object value) => On(method, _ => value);
+
+    protected override object Invoke(MethodInfo method, object[] args)
+    {
+        lock (Calls) Calls.Add((method.Name, args));
+        var type = method.ReturnType;
+        var task = type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Task<>);
+        var resultType = task ? type.GetGenericArguments()[0] : type;
+        var value = _answers.TryGetValue(method.Name, out var answer) ? answer(args) : Default(resultType);
+        if (type == typeof(Task)) return Task.CompletedTask;
+        return task ? typeof(Task).GetMethod(nameof(Task.FromResult)).MakeGenericMethod(resultType).Invoke(null, new[] { value }) : value;
+    }
+
+    static object Default(Type type)
+    {
+        if (type == typeof(void)) return null;
+        if (type.IsValueType) return Activator.CreateInstance(type);
+        if (type.IsGenericType && type.GetGenericArguments().Length == 1 && typeof(System.Collections.IEnumerable).IsAssignableFrom(type))
+            return Activator.CreateInstance(typeof(List<>).MakeGenericType(type.GetGenericArguments()[0]));
+        return null;
+    }
+}
+
+/// <summary>The native host's side of a Blazor screen: records what the pages ask of it.</summary>
+public class HostAccess : IBlazorHostAccess
+{
+    public List<string> Calls { get; } = new();
+    public void Dismiss() => Calls.Add("Dismiss");
+    public void PresentClockIn(Guid locationId, string locationName, Guid costCodeId, string costCodeName, AnalyticsService.Feature analyticsFeature, bool enableGeofence) => Calls.Add($"ClockIn {locationName}");
+    public void PresentClockFor(Guid employeeId, string employeeName, Guid locationId, string locationName, Guid costCodeId, string costCodeName, AnalyticsService.Feature analyticsFeature) => Calls.Add($"ClockFor {employeeName}");
+    public Task<(bool, string)> PresentCameraCapture() => Task.FromResult((false, (string)null));
+    public Task<(bool, string)> PresentPhotoLibrary() => Task.FromResult((false, (string)null));
+    public Task<bool> IsMicrophonePermissionGranted() => Task.FromResult(false);
+    public void OpenBrowser(string uri) => Calls.Add($"Browser {uri}");
+    public void PresentSystemSettings() => Calls.Add("Settings");
+    public Task OpenDeviceMap(double lat, double lon, Microsoft.Maui.ApplicationModel.NavigationMode navigationMode, string locationName = "") { Calls.Add($"Map {locationName}"); return Task.CompletedTask; }
+}
+
+/// <summary>
+/// The app's services as 007's Setup registers them, over in-memory settings and database, with
+/// stubs for the native side (native data, connectivity, position, device, files, log, analytics).
+/// </summary>
+public sealed class BlazorHost : IDisposable
+{
+    public BunitContext Context { get; } = new();
+    public MemoryPrefs Access { get; } = new();
+    public AppPrefsService Prefs { get; }
+    public HostAccess Host { get; } = new();
+    public Stub<INativeDataService> NativeData { get; } = Stub<INativeDataService>.New();
+    public Stub<IAnalyticsService> Analytics { get; } = Stub<IAnalyticsService>.New();
+
+    public BlazorHost(string apiHost = "127.0.0.1:9")
+    {
+        Prefs = new AppPrefsService(Access)
+        {
+            EmployeeGuid = new Guid("e0000000-0000-4000-8000-000000000001"), EmployeeName = "Dana",
+            CloudServiceCompanyId = new Guid("a1c3e5f7-0000-4000-8000-000000000001"), InstallId = "install",
+            V3ApiUrl = apiHost, V4ApiUrl = apiHost, AwsApiUrl = apiHost, GooglePlacesApiUrl = apiHost,
+        };
+        Access.SetLong("employeePermissions", long.MaxValue);
+        Context.JSInterop.Mode = JSRuntimeMode.Loose;
+        var s = Context.Services;
+
+        s.AddTransient<IApiUrlService, ApiUrlService>();
+        s.AddSingleton<IDateTimeService>(new FixedClock { Now = DateTime.Now });
+        s.AddTransient<ISessionService, SessionService>();
+        s.AddTransient<ILocalizationService, LocalizationService>();
+        s.AddTransient<IAsyncUpdate, AsyncUpdater>();
+        s.AddTransient<ITraService, TraService>();
+        s.AddTransient<IMealBreakNotifierService, MealBreakNotifierService>();
+        s.AddTransient<IPunchCalculatorService, PunchCalculatorService>();
+        s.AddSingleton<IAppPrefsService>(Prefs);
+        s.AddTransient<IUserPermissionService, UserPermissionService>();
+        s.AddTransient<ISiteHubImageService, SiteHubImageService>();
+        s.AddTransient<ISiteHubActiveLocationService, SiteHubActiveLocationService>();
+        s.AddTransient<ISiteHubFeedService, SiteHubFeedService>();
+        s.AddTransient<IEmployeeStateService, EmployeeStateService>();
+        s.AddTransient<IGeocodingService, GeocodingService>();
+        s.AddSingleton<ISqliteDb>(new SqliteDb(":memory:"));
+        s.AddSingleton<ILoaderService, LoaderService>();
+        s.AddSingleton(Analytics.Instance);
+
+        s.AddTransient<ITimeCardDataProvider, TimeCardDataProvider>();
+        s.AddTransient<ITimeCardLocalDataProvider, TimeCardLocalDataProvider>();
+        s.AddTransient<ITimeCardRemoteDataProvider, TimeCardRemoteDataProvider>();
+        s.AddTransient<IScheduleDataService, ScheduleDataService>();
+        s.AddTransient<IScheduleRemoteDataProvider, ScheduleRemoteDataProvider>();
+        s.AddTransient<IScheduleLocalDataProvider, ScheduleLocalDataProvider>();
+        s.AddTransient<IEmployeeStateRemoteDataProvider, EmployeeStateRemoteDataProvider>();
+        s.AddTransient<IGoogleNearbyRemoteDataProvider, GoogleNearbyRemoteDataProvider>();
+        s.AddTransient<IApprovalRemoteDataProvider, ApprovalRemoteDataProvider>();
+        s.AddTransient<IJobClockLocalDataProvider, JobClockLocalDataProvider>();
+        s.AddTransient<IJobClockSessionLocalDataProvider, JobClockSessionLocalDataProvider>();
+        s.AddTransient<IKeytabLocalDataProvider, KeytabLocalDataProvider>();
+        s.AddTransient<IPunchRemoteDataProvider, PunchRemoteDataProvider>();
+        s.AddTransient<IPayPeriodRemoteDataProvider, PayPeriodRemoteDataProvider>();
+        s.AddTransient<IPolicyRemoteDataProvider, PolicyRemoteDataProvider>();
+        s.AddTransient<IDeviceTokenRemoteDataProvider, DeviceTokenRemoteDataProvider>();
+        s.AddTransient<ITimeOffRemoteDataProvider, TimeOffRemoteDataProvider>();
+        s.AddTransient<IUserSessionLocalDataProvider, UserSessionLocalDataProvider>();
+        s.AddTransient<IEmployeeRemoteDataProvider, EmployeeRemoteDataProvider>();
+        s.AddTransient<ICostCodeRemoteDataProvider, CostCodeRemoteDataProvider>();
+        s.AddTransient<IEquipmentRemoteDataProvider, EquipmentRemoteDataProvider>();
+        s.AddTransient<ILocationRemoteDataProvider, LocationRemoteDataProvider>();
+        s.AddTransient<ISchedulesDataProvider, SchedulesDataProvider>();
+        s.AddTransient<ISchedulesRemoteDataProvider, SchedulesRemoteDataProvider>();
+        s.AddTransient<ISchedulesLocalDataProvider, SchedulesLocalDataProvider>();
+        s.AddTransient<INotificationSettingsRemoteDataProvider, NotificationSettingsRemoteDataProvider>();
+        s.AddTransient<ICompanyRemoteDataProvider, CompanyRemoteDataProvider>();
+        s.AddTransient<ITimeRecordRemoteDataProvider, TimeRecordRemoteDataProvider>();
+        s.AddTransient<ITimesheetRemoteDataProvider, TimesheetRemoteDataProvider>();
+
+        // The native side (007's platform services).
+        s.AddSingleton(NativeData.Instance);
+        s.AddSingleton<IAppPrefsAccess>(Access);
+        s.AddSingleton(Stub<INotificationService>.New().Instance);
+        s.AddSingleton(Stub<IConnectivityService>.New().On("get_HasConnectivity", true).Instance);
+        s.AddSingleton(Stub<IPositionService>.New().Instance);
+        s.AddSingleton(Stub<IDeviceInfoService>.New().On("get_AppVersion", new Version(1, 0)).Instance);
+        s.AddSingleton(Stub<IFileSystemService>.New().Instance);
+        s.AddSingleton(Stub<ILogService>.New().Instance);
+        s.AddSingleton(Stub<IPermissionService>.New().Instance);
+        s.AddSingleton(Stub<INavigationService>.New().Instance);
+        s.AddTelerikBlazor();
+    }
+
+    /// <summary>Opens the route as the host page does: Main's cascades, router and MainLayout.</summary>
+    public IRenderedComponent<Bunit.Rendering.ContainerFragment> Open(string url)
+    {
+        Context.Services.GetRequiredService<NavigationManager>().NavigateTo(url);
+        return Context.Render(b =>
+        {
+            b.OpenComponent<CascadingValue<IBlazorHostAccess>>(0);
+            b.AddComponentParameter(1, "Value", Host);
+            b.AddComponentParameter(2, "ChildContent", (RenderFragment)(c =>
+            {
+                c.OpenComponent<CascadingValue<string>>(0);
+                c.AddComponentParameter(1, "Value", "/");
+                c.AddComponentParameter(2, "ChildContent", (RenderFragment)(r =>
+                {
+                    r.OpenComponent<Router>(0);
+                    r.AddComponentParameter(1, "AppAssembly", typeof(MainLayout).Assembly);
+                    r.AddComponentParameter(2, "Found", (RenderFragment<RouteData>)(data => v =>
+                    {
+                        v.OpenComponent<RouteView>(0);
+                        v.AddComponentParameter(1, "RouteData", data);
+                        v.AddComponentParameter(2, "DefaultLayout", typeof(MainLayout));
+                        v.CloseComponent();
+                    }));
+                    r.AddComponentParameter(3, "NotFound", (RenderFragment)(n => n.AddContent(0, "not found")));
+                    r.CloseComponent();
+                }));
+                c.CloseComponent();
+            }));
+            b.CloseComponent();
+        });
+    }
+
+    public void Dispose() => Context.Dispose();
+}
