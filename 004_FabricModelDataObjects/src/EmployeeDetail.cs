@@ -58,6 +58,8 @@ public class EmployeeDetail
     /// </summary>
     public string PhotoData { get; set; }
 
+    public string PhotoPath { get; set; }
+
     public double? Wage { get; set; }
 
     public string Comments { get; set; }

@@ -309,6 +309,9 @@ public class AnalyticsService : IAnalyticsService
         TimeoffShiftsDetail = SchedulesDetail,
         [Description("Timesheet Screen")]
         Timesheets = Timesheet,
+        // Second name the Android screens (007) use.
+        [Description("Approval Detail Screen")]
+        Approval = ApprovalDetail,
     }
 
     /// <summary>
@@ -487,6 +490,13 @@ public class AnalyticsService : IAnalyticsService
         TimeOff,
         [Description("Type")]
         Type,
+        // Rows the Android screens (007) track taps on.
+        [Description("Shifts")]
+        Shifts,
+        [Description("Time Card List Row")]
+        TimeCardListRow,
+        [Description("Time Card List Row Extended")]
+        TimeCardListRowExtended,
         [Description("Add Time Button")]
         AddTimeRecord = AddTimeButton,
         [Description("Submit Button")]

@@ -3,7 +3,9 @@ namespace Fabric.Services
     public enum Permission
     {
         Location,
-        Bluetooth
+        Bluetooth,
+        // The name the Android services (007) use.
+        CourseLocation = Location
     }
     /// <summary>
     /// Only the permissions listed in Permission can be checked.

@@ -15,7 +15,12 @@ namespace Fabric.Services
         // Second names the Blazor pages (002) use.
         FixAcquired = Accurate,
         Acquiring = NoPosition,
-        Denied = Unauthorized
+        Denied = Unauthorized,
+        // Second names the Android position service (007) uses.
+        UnauthorizedForApp = Unauthorized,
+        DisabledForDevice = DeviceOff,
+        Ready = Accurate,
+        NoSignal = NoPosition
     }
 
 	/// <summary>

@@ -99,5 +99,9 @@ namespace Fabric.Services
     MoveLocationChooser = LocationChooser,
     MealBreakConfirm = MealBreak,
     SignInJobClock = JobClock,
+    // Second names the Android screens (007) use.
+    TimeCardGuideDialog = TimeCardGuide,
+    DatePickerFragment = DatePicker,
+    TimePickerFragment = TimePicker,
   }
 }

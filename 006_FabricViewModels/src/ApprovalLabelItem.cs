@@ -9,6 +9,9 @@ namespace Fabric.ViewModels
 		{
 			MyTimeCardText,
 			EmployeeTimeCardsText,
+			// Second names the Android screens (007) use.
+			MY_TIMESHEET = MyTimeCardText,
+			EMPLOYEES_SHEETS = EmployeeTimeCardsText,
 		}
 
 		public LabelType Type { get; set; }

@@ -274,30 +274,130 @@ namespace Telerik.Blazor.Components
         }
     }
 
-    /// <summary>A signature pad; the value is a PNG data URL the page's script writes back through the hidden input.</summary>
+    /// <summary>
+    /// A signature pad: strokes drawn with the pointer show as lines, and after each stroke the
+    /// value becomes the drawing as a PNG data URL (black on transparent); Clear empties it.
+    /// </summary>
     public class TelerikSignature : TelerikInputBase<string>
     {
         [Parameter] public string BackgroundColor { get; set; }
         [Parameter] public string FillMode { get; set; }
         [Parameter] public string Rounded { get; set; }
 
+        private readonly List<List<(double X, double Y)>> _strokes = new();
+        private List<(double X, double Y)> _stroke;
+
+        private static int Pixels(string size, int fallback) =>
+            int.TryParse(size?.Replace("px", ""), NumberStyles.Integer, CultureInfo.InvariantCulture, out var v) ? v : fallback;
+
+        private void Down(Microsoft.AspNetCore.Components.Web.PointerEventArgs e)
+        {
+            _stroke = new List<(double, double)> { (e.OffsetX, e.OffsetY) };
+            _strokes.Add(_stroke);
+        }
+
+        private void Move(Microsoft.AspNetCore.Components.Web.PointerEventArgs e) => _stroke?.Add((e.OffsetX, e.OffsetY));
+
+        private System.Threading.Tasks.Task Up()
+        {
+            if (_stroke == null) return System.Threading.Tasks.Task.CompletedTask;
+            _stroke = null;
+            return SetValueAsync("data:image/png;base64," + Convert.ToBase64String(Png(Pixels(Width, 350), Pixels(Height, 200))));
+        }
+
+        private System.Threading.Tasks.Task Clear()
+        {
+            _strokes.Clear();
+            return SetValueAsync(null);
+        }
+
+        /// <summary>The strokes drawn 3 pixels wide into an RGBA image, PNG-encoded.</summary>
+        private byte[] Png(int width, int height)
+        {
+            var alpha = new byte[width * height];
+            void Dot(double x, double y)
+            {
+                for (var dx = -1; dx <= 1; dx++)
+                for (var dy = -1; dy <= 1; dy++)
+                {
+                    int px = (int)x + dx, py = (int)y + dy;
+                    if (px >= 0 && py >= 0 && px < width && py < height) alpha[py * width + px] = 255;
+                }
+            }
+            foreach (var stroke in _strokes)
+                for (var i = 0; i < stroke.Count; i++)
+                {
+                    var (x0, y0) = stroke[Math.Max(0, i - 1)];
+                    var (x1, y1) = stroke[i];
+                    var steps = Math.Max(1, (int)Math.Ceiling(Math.Max(Math.Abs(x1 - x0), Math.Abs(y1 - y0))));
+                    for (var s = 0; s <= steps; s++) Dot(x0 + (x1 - x0) * s / steps, y0 + (y1 - y0) * s / steps);
+                }
+            var raw = new System.IO.MemoryStream();
+            for (var y = 0; y < height; y++)
+            {
+                raw.WriteByte(0);
+                for (var x = 0; x < width; x++) { raw.WriteByte(0); raw.WriteByte(0); raw.WriteByte(0); raw.WriteByte(alpha[y * width + x]); }
+            }
+            var png = new System.IO.MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+            void Chunk(string type, byte[] data)
+            {
+                var t = System.Text.Encoding.ASCII.GetBytes(type);
+                png.Write(BigEndian((uint)data.Length));
+                png.Write(t);
+                png.Write(data);
+                png.Write(BigEndian(Crc32(t.Concat(data))));
+            }
+            var header = new List<byte>(BigEndian((uint)width));
+            header.AddRange(BigEndian((uint)height));
+            header.AddRange(new byte[] { 8, 6, 0, 0, 0 });
+            Chunk("IHDR", header.ToArray());
+            var compressed = new System.IO.MemoryStream();
+            using (var z = new System.IO.Compression.ZLibStream(compressed, System.IO.Compression.CompressionLevel.Fastest, true)) raw.WriteTo(z);
+            Chunk("IDAT", compressed.ToArray());
+            Chunk("IEND", Array.Empty<byte>());
+            return png.ToArray();
+        }
+
+        private static uint Crc32(IEnumerable<byte> bytes)
+        {
+            var crc = 0xFFFFFFFFu;
+            foreach (var x in bytes)
+            {
+                crc ^= x;
+                for (var k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320u ^ (crc >> 1) : crc >> 1;
+            }
+            return ~crc;
+        }
+
+        private static byte[] BigEndian(uint v) => new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v };
+
         protected override void BuildRenderTree(RenderTreeBuilder b)
         {
             OpenRoot(b, "div", $"k-signature k-rounded-{Rounded}");
             b.AddAttribute(4, "style", $"width:{Width};height:{Height};background:{BackgroundColor}");
-            b.OpenElement(5, "canvas");
+            b.OpenElement(5, "svg");
             b.AddAttribute(6, "class", "k-signature-canvas");
+            b.AddAttribute(7, "style", "touch-action:none");
+            b.AddAttribute(8, "onpointerdown", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.PointerEventArgs>(this, Down));
+            b.AddAttribute(9, "onpointermove", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.PointerEventArgs>(this, Move));
+            b.AddAttribute(16, "onpointerup", EventCallback.Factory.Create(this, Up));
+            b.AddAttribute(17, "onpointerleave", EventCallback.Factory.Create(this, Up));
+            foreach (var stroke in _strokes)
+            {
+                b.OpenElement(18, "polyline");
+                b.AddAttribute(19, "points", string.Join(" ", stroke.Select(p => string.Create(CultureInfo.InvariantCulture, $"{p.X:0.#},{p.Y:0.#}"))));
+                b.AddAttribute(20, "fill", "none");
+                b.AddAttribute(21, "stroke", "black");
+                b.AddAttribute(22, "stroke-width", "3");
+                b.CloseElement();
+            }
             b.CloseElement();
-            b.OpenElement(7, "input");
-            b.AddAttribute(8, "type", "hidden");
-            b.AddAttribute(9, "value", Value);
-            b.AddAttribute(16, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => SetValueAsync(e.Value?.ToString())));
-            b.CloseElement();
-            b.OpenElement(17, "button");
-            b.AddAttribute(18, "type", "button");
-            b.AddAttribute(19, "class", "k-signature-clear");
-            b.AddAttribute(20, "onclick", EventCallback.Factory.Create(this, () => SetValueAsync(null)));
-            b.AddContent(21, "×");
+            b.OpenElement(23, "button");
+            b.AddAttribute(24, "type", "button");
+            b.AddAttribute(25, "class", "k-button k-signature-clear");
+            b.AddAttribute(26, "onclick", EventCallback.Factory.Create(this, Clear));
+            b.AddContent(27, "×");
             b.CloseElement();
             b.CloseElement();
         }

@@ -3,6 +3,7 @@ using Bunit;
 using Fabric.Blazor.UI;
 using Fabric.Blazor.UI.Shared;
 using Fabric.Core;
+using Fabric.Model.DataObjects;
 using Fabric.Services;
 using Fabric.Services.Data;
 using Fabric.Services.Data.Approval;
@@ -97,6 +98,8 @@ public sealed class BlazorHost : IDisposable
     public HostAccess Host { get; } = new();
     public Stub<INativeDataService> NativeData { get; } = Stub<INativeDataService>.New();
     public Stub<IAnalyticsService> Analytics { get; } = Stub<IAnalyticsService>.New();
+    /// <summary>Provisioning is the native host's (nothing in the tree implements it).</summary>
+    public Stub<IProvisioningService> Provisioning { get; } = Stub<IProvisioningService>.New();
 
     public BlazorHost(string apiHost = "127.0.0.1:9")
     {
@@ -107,6 +110,8 @@ public sealed class BlazorHost : IDisposable
             V3ApiUrl = apiHost, V4ApiUrl = apiHost, AwsApiUrl = apiHost, GooglePlacesApiUrl = apiHost,
         };
         Access.SetLong("employeePermissions", long.MaxValue);
+        Prefs.AutoSync = Fabric.Services.Enums.AutoSyncInterval.Daily;
+        SeedNativeData();
         Context.JSInterop.Mode = JSRuntimeMode.Loose;
         var s = Context.Services;
 
@@ -170,40 +175,70 @@ public sealed class BlazorHost : IDisposable
         s.AddSingleton(Stub<ILogService>.New().Instance);
         s.AddSingleton(Stub<IPermissionService>.New().Instance);
         s.AddSingleton(Stub<INavigationService>.New().Instance);
+        s.AddSingleton(Provisioning.Instance);
         s.AddTelerikBlazor();
     }
 
-    /// <summary>Opens the route as the host page does: Main's cascades, router and MainLayout.</summary>
-    public IRenderedComponent<Bunit.Rendering.ContainerFragment> Open(string url)
+    /// <summary>
+    /// Opens the route as BlazorPage does: its root component Main, given the host access and the
+    /// start path, over "/", where the index page navigates to the start path.
+    /// </summary>
+    public IRenderedComponent<Fabric.Blazor.Host.Main> Open(string url)
     {
-        Context.Services.GetRequiredService<NavigationManager>().NavigateTo(url);
-        return Context.Render(b =>
-        {
-            b.OpenComponent<CascadingValue<IBlazorHostAccess>>(0);
-            b.AddComponentParameter(1, "Value", Host);
-            b.AddComponentParameter(2, "ChildContent", (RenderFragment)(c =>
-            {
-                c.OpenComponent<CascadingValue<string>>(0);
-                c.AddComponentParameter(1, "Value", "/");
-                c.AddComponentParameter(2, "ChildContent", (RenderFragment)(r =>
-                {
-                    r.OpenComponent<Router>(0);
-                    r.AddComponentParameter(1, "AppAssembly", typeof(MainLayout).Assembly);
-                    r.AddComponentParameter(2, "Found", (RenderFragment<RouteData>)(data => v =>
-                    {
-                        v.OpenComponent<RouteView>(0);
-                        v.AddComponentParameter(1, "RouteData", data);
-                        v.AddComponentParameter(2, "DefaultLayout", typeof(MainLayout));
-                        v.CloseComponent();
-                    }));
-                    r.AddComponentParameter(3, "NotFound", (RenderFragment)(n => n.AddContent(0, "not found")));
-                    r.CloseComponent();
-                }));
-                c.CloseComponent();
-            }));
-            b.CloseComponent();
-        });
+        Context.Services.GetRequiredService<NavigationManager>().NavigateTo("/");
+        return Context.Render<Fabric.Blazor.Host.Main>(p => p.Add(m => m.HostAccess, Host).Add(m => m.StartPath, url));
     }
 
     public void Dispose() => Context.Dispose();
+
+    public static readonly Guid Dana = new("e0000000-0000-4000-8000-000000000001"), Luis = new("e0000000-0000-4000-8000-000000000002");
+    public static readonly Guid Harbor = new("10000000-0000-4000-8000-000000000001"), Framing = new("20000000-0000-4000-8000-000000000001");
+    public static readonly Guid SkidSteer = new("30000000-0000-4000-8000-000000000001");
+
+    /// <summary>The native app's copy of the company's data, as the stand-in server's seed has it.</summary>
+    void SeedNativeData()
+    {
+        var employees = new List<Employee>
+        {
+            new() { EmployeeId = Dana, EmployeeFirstName = "Dana", EmployeeLastName = "Okafor", EmployeeNumber = "100" },
+            new() { EmployeeId = Luis, EmployeeFirstName = "Luis", EmployeeLastName = "Ferreira", EmployeeNumber = "101" },
+        };
+        var locations = new List<Location> { new() { Id = Harbor, Name = "Harbor Point Apartments", Number = "J-201" } };
+        var costCodes = new List<CostCode> { new() { Id = Framing, Name = "Framing", Number = "01-100" } };
+        var equipment = new List<Equipment> { new() { Id = SkidSteer, Name = "Skid Steer", Number = "EQ-7", IsActive = true } };
+        NativeData.On("FetchAllEmployees", employees).On("FetchEmployeesInViewset", employees).On("FetchRecentEmployees", employees)
+            .On("FetchEmployee", a => new EmployeeDetail { Id = (Guid)a[0], FirstName = "Dana", LastName = "Okafor", EmployeeNumber = "100" })
+            .On("FetchEmployeeAsync", a => new EmployeeDetail { Id = (Guid)a[0], FirstName = "Dana", LastName = "Okafor", EmployeeNumber = "100" })
+            .On("FetchAllLocations", locations).On("FetchRecentLocations", locations)
+            .On("FetchLocation", a => new LocationDetail { Id = (Guid)a[0], Name = "Harbor Point Apartments", Number = "J-201", City = "Portland", Latitude = 45.5122, Longitude = -122.6587, Status = true })
+            .On("FetchAllCostCodes", costCodes).On("FetchCostCodesInViewset", costCodes).On("FetchRecentCostCodes", costCodes)
+            .On("FetchCostCode", a => new CostCodeDetail { Id = (Guid)a[0], Description = "Framing", Number = "01-100", IsActive = true })
+            .On("FetchAllEquipment", equipment).On("FetchRecentEquipment", equipment)
+            .On("FetchExpense", a => new Expense { Guid = (Guid)a[0], CreatedDate = new DateTime(2026, 3, 2), EmployeeId = Dana, EmployeeName = "Dana Okafor", LocationId = Harbor, LocationName = "Harbor Point Apartments", TypeId = Guid.NewGuid(), TypeName = "Materials", Amount = 12.5m, Comments = "Lumber" })
+            .On("FetchEquipment", a => new EquipmentDetail { Id = (Guid)a[0], Name = "Skid Steer", Number = "EQ-7", IsActive = true });
+    }
+}
+
+/// <summary>The stand-in server on a free loopback port, shared by the tests of a class.</summary>
+public sealed class ServerFixture : IDisposable
+{
+    readonly Microsoft.AspNetCore.Builder.WebApplication _server = Fabric.Stubs.Server.ServerApp.Build("--port=0");
+    public string Host { get; }
+    public Fabric.Stubs.Server.Store Store => _server.Services.GetRequiredService<Fabric.Stubs.Server.Store>();
+
+    public ServerFixture()
+    {
+        _server.StartAsync().GetAwaiter().GetResult();
+        Host = new Uri(_server.Urls.First()).Authority;
+    }
+
+    /// <summary>Stores an hours entry of the employee and returns its id.</summary>
+    public int AddTimesheet(Guid employee, DateTime workDate, decimal hours)
+    {
+        var row = new Fabric.Stubs.Server.TimesheetRow { Id = Store.NextId(), EmployeeId = employee, WorkDate = workDate, LocationId = BlazorHost.Harbor, CostCodeId = BlazorHost.Framing, Hours = hours, Comments = "" };
+        Store.Timesheets.Add(row);
+        return row.Id;
+    }
+
+    public void Dispose() => _server.DisposeAsync().AsTask().GetAwaiter().GetResult();
 }

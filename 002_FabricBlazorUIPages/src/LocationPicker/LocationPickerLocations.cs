@@ -109,7 +109,7 @@ namespace Fabric.Blazor.UI.Pages.LocationPicker
             builder.AddComponentParameter(15, "Page", _viewModel.Page);
             // The search box lives in the list view's header template, so it is rebuilt along with
             // the list.
-            builder.AddComponentParameter(16, "Template", new RenderFragment(templateBuilder =>
+            builder.AddComponentParameter(16, "HeaderTemplate", new RenderFragment(templateBuilder =>
             {
                 templateBuilder.OpenElement(17, "div");
                 templateBuilder.AddAttribute(18, "class", "textbox-icon-container");

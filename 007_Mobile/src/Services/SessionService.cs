@@ -1,5 +1,5 @@
 using Fabric.Base;
-using Fabric.Base.Ioc;
+using static Fabric.Base.Ioc;
 using Fabric.Services.Data.UserSession;
 
 namespace Mobile.Services

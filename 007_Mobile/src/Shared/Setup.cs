@@ -89,7 +89,8 @@ namespace Mobile.Shared
                 // item is sent and no live connection is opened.
                 builder.Services.AddApplicationInsightsTelemetryWorkerService(options =>
                     {
-                        options.EnableAdaptiveSampling = false;
+                        options.TracesPerSecond = null;
+                        options.SamplingRatio = 1;
                         options.EnableQuickPulseMetricStream = false;
                     }
                 );

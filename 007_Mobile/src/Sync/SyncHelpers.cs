@@ -1,5 +1,5 @@
 using Fabric.Base;
-using Fabric.Base.Ioc;
+using static Fabric.Base.Ioc;
 using Fabric.Model.DataObjects;
 using Fabric.Services.Data.JobClock;
 using System;

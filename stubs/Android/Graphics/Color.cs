@@ -15,7 +15,7 @@ namespace Android.Graphics
 		public byte B => (byte) argb;
 
 		public int ToArgb () => argb;
-		public static int Argb (int a, int r, int g, int b) => new Color (r, g, b, a).argb;
+		public static Color Argb (int a, int r, int g, int b) => new Color (r, g, b, a);
 
 		public static Color Black => new Color (0, 0, 0);
 		public static Color White => new Color (255, 255, 255);

@@ -28,6 +28,7 @@ namespace Android.Graphics
 		public float Width () => Right - Left;
 		public float Height () => Bottom - Top;
 		public bool Contains (float x, float y) => Left < Right && Top < Bottom && x >= Left && x < Right && y >= Top && y < Bottom;
+		public bool Contains (RectF r) => Left < Right && Top < Bottom && Left <= r.Left && Top <= r.Top && Right >= r.Right && Bottom >= r.Bottom;
 		public void Offset (float dx, float dy) { Left += dx; Right += dx; Top += dy; Bottom += dy; }
 	}
 

@@ -33,6 +33,7 @@ namespace Android.Views
 		ViewTreeObserver observer;
 
 		public View (Context context) { Context = context; }
+		protected View (IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base (javaReference, transfer) { }
 
 		/// <summary>Inflated from layout XML: takes the common android: attributes.</summary>
 		public View (Context context, IAttributeSet attrs) : this (context)

@@ -20,6 +20,7 @@ namespace Android.Widget
 		PaintFlags paintFlags;
 
 		public TextView (Context context) : base (context) { }
+		protected TextView (IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base (javaReference, transfer) { }
 		public TextView (Context context, IAttributeSet attrs) : base (context, attrs)
 		{
 			if (Attr (attrs, "text") is string t)

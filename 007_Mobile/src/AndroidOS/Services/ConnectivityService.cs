@@ -22,5 +22,8 @@ namespace Mobile.AndroidOS.Services
         public ConnectivityService()
         {
         }
+
+        /// <summary>True while a network interface is up.</summary>
+        public bool HasConnectivity => NetworkInterface.GetIsNetworkAvailable();
     }
 }

@@ -1,4 +1,9 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 using Fabric.Model.DataObjects;
+using Fabric.Base;
 using Fabric.Services;
 using Com.Mitato.Mobile.Dotnet;
 using Java.Time;
@@ -895,6 +900,46 @@ namespace Mobile.AndroidOS.Services
                 Issued = DateTime.Parse(k.Issued),
                 CostCodeGuid = Guid.Parse(k.CostCodeGuid)
             }).ToList() ?? new List<Keytab>();
+        }
+
+        /// <summary>
+        /// The employees who hold keytabs: the same list the native side gives for active
+        /// assignments.
+        /// </summary>
+        public List<Guid> GetEmployeesWithActiveAssignments()
+        {
+            return GetGuidsWithActiveAssignments();
+        }
+
+        /// <summary>
+        /// The locations that JobClocks are assigned to, from the JobClocks the host last synced.
+        /// </summary>
+        public List<Guid> GetLocationsWithActiveAssignments()
+        {
+            return SyncedJobClocks().Select(j => j.LocationId).Distinct().ToList();
+        }
+
+        public List<JobClockDetail> FetchJobClocksByLocation(Guid locationId)
+        {
+            return SyncedJobClocks().Where(j => j.LocationId == locationId)
+                .Select(j => new JobClockDetail { Serial = j.Serial, LocationId = j.LocationId, LocationName = j.LocationName, Issued = j.Issued })
+                .ToList();
+        }
+
+        /// <summary>
+        /// The native data service gives no equipment types, so there are none to choose from.
+        /// </summary>
+        public List<EquipmentType> FetchAllEquipmentTypes()
+        {
+            LogHost.Default.Info("NDSV:FetchAllEquipmentTypes: the native side has no equipment types");
+            return new List<EquipmentType>();
+        }
+
+        static IEnumerable<JobClock> SyncedJobClocks()
+        {
+            // Every serial starts with the empty prefix, so this reads all stored JobClocks.
+            return Ioc.Container.GetService<Fabric.Services.Data.JobClock.IJobClockLocalDataProvider>()
+                .FindBySerialPrefixes(new List<string> { string.Empty });
         }
 
         #endregion

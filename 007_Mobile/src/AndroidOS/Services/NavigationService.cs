@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
@@ -11,7 +12,7 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 using Fabric.Base;
 using Fabric.Services;
-using Fabric.ViewModels.Utils.Constants;
+using static Fabric.ViewModels.Utils.Constants;
 using Mobile.AndroidOS.Views;
 using Com.Mitato.Mobile.Dotnet;
 using AlertDialog = AndroidX.AppCompat.App.AlertDialog;
@@ -46,33 +47,35 @@ namespace Mobile.AndroidOS.Services
 
             switch (screen)
             {
-                case Screen.Clients:
-                case Screen.Clocked:
-                case Screen.Contracts:
-                case Screen.CrewClockedStatus:
-                case Screen.ExceptionNotesDialog:
-                case Screen.ExceptionNotesDetailDialog:
-                case Screen.Fleet:
-                case Screen.FleetDetail:
-                case Screen.HelpDetail:
-                case Screen.HelpListing:
-                case Screen.Jobs:
-                case Screen.Load:
-                case Screen.MeterHistories:
-                case Screen.OOS:
-                case Screen.OOSDetail:
-                case Screen.QRScannerDialog:
-                case Screen.SearchEntityPicker:
-                case Screen.SkipBreakDialog:
                 case Screen.TimeCard:
+                // Screens of the Java host that the view models ask for.
+                case Screen.ClockIn:
+                case Screen.ClockOut:
+                case Screen.ClockedInList:
+                case Screen.ClockForActivity:
+                case Screen.ClockForConfirm:
+                case Screen.CurrentPosition:
+                case Screen.Help:
+                case Screen.JobClock:
+                case Screen.LocationChooser:
+                case Screen.CostCodeChooser:
+                case Screen.EquipmentChooser:
+                case Screen.EmployeeChooser:
+                case Screen.EmployeeCrewChooser:
+                case Screen.MealBreak:
                     // These screens are not opened here. A "navigation" broadcast is sent, and
                     // whatever subscribes to it opens the screen.
                     PresentNatively(viewModelId, screen, extras);
                     break;
-                case Screen.BreakRulesDialog:
-                case Screen.OOSGuideDialog:
-                case Screen.TimeCardHistoryFiltersDialog:
-                case Screen.UnitStatusInformation:
+                // The fragments of this library that the view models ask for.
+                case Screen.ApprovalDetail:
+                case Screen.ApprovalSignature:
+                case Screen.Collecting:
+                case Screen.CollectionDetail:
+                case Screen.Identify:
+                case Screen.Identifying:
+                case Screen.ShiftDetails:
+                case Screen.TimeCardAddTime:
                     // The fragment class name is built from the screen name, so a Fragment class
                     // must exist under that naming pattern.
                     PresentManaged(viewModelId, screen, extras);
@@ -164,7 +167,7 @@ namespace Mobile.AndroidOS.Services
         /// Like ShowPrompt, but the typed text is returned with both outcomes, including when the
         /// negative button is tapped.
         /// </summary>
-        public Task<(bool positive, string text)> ShowPromptWithTextEntry(string title, string message, string positiveText, string negativeText, bool isPositiveDestructive = false)
+        public Task<(bool Result, string UserText)> ShowPromptWithTextEntry(string title, string message, string positiveText, string negativeText, bool isPositiveDestructive = false)
         {
             var builder = new AlertDialog.Builder(Owner.Context);
             var taskCompletion = new TaskCompletionSource<(bool positive, string text)>();
@@ -224,12 +227,21 @@ namespace Mobile.AndroidOS.Services
         {
             var targetIntent = DNNavigationService.ModalIntentForDeviceSize(Owner.Context);
 
-            targetIntent.PutExtra("fragmentClassName", "mobile.androidos.views." + screen + "Fragment");
+            targetIntent.PutExtra("fragmentClassName", "mobile.androidos.views." + ScreenName(screen) + "Fragment");
             targetIntent.PutExtra("extras", extras.ToJson());
 
             // The result arrives in the owner's OnActivityResult. Request code 0 is used for every
             // managed screen.
             Owner.StartActivityForResult(targetIntent, 0);
+        }
+
+        /// <summary>
+        /// A screen's first name: a screen with a second name may print as either, and fragments
+        /// are named after the first.
+        /// </summary>
+        private static string ScreenName(Screen screen)
+        {
+            return typeof(Screen).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static).First(f => (Screen)f.GetValue(null) == screen).Name;
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace Mobile.AndroidOS.Utils
 
         }
 
-        public static ISpannable FromString(string str)
+        public static ISpannable FromString(this string str)
         {
             return new SpannableString(str);
         }

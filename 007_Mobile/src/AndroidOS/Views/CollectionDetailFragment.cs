@@ -82,23 +82,23 @@ public class CollectionDetailFragment : BaseFragment<CollectionDetailViewModel>
         base.Bind();
 
         // Bind to ViewModel empty message
-        Bind(ViewModel!, vm => vm.EmptyMessage, v => v.EmptyTextView!.Text);
+        this.Bind(ViewModel!, vm => vm.EmptyMessage, v => v.EmptyTextView!.Text);
 
         // Bind to ViewModel ItemsList Empty to control
         // text visiblity
-        Bind(ViewModel!, vm => vm.IsItemsListEmpty, v => v.EmptyTextView!.Visibility);
+        this.OneWayBind(ViewModel!, vm => vm.IsItemsListEmpty, v => v.EmptyTextView!.Visibility);
 
         // Bind header and content fields
-        Bind(ViewModel!, vm => vm.Timestamp, v => v.TimestampTextView!.Text);
+        this.Bind(ViewModel!, vm => vm.Timestamp, v => v.TimestampTextView!.Text);
         // These bindings take the view model's strings as they are; any formatting of date,
         // battery or count happens before they reach the view.
-        Bind(ViewModel!, vm => vm.JobClockName, v => v.JobClockNameTextView!.Text);
-        Bind(ViewModel!, vm => vm.BatteryStatus, v => v.BatteryStatusTextView!.Text);
-        Bind(ViewModel!, vm => vm.RecordCount, v => v.RecordCountTextView!.Text);
-        Bind(ViewModel!, vm => vm.DateHeadingText, v => v.DateHeadingTextView!.Text);
-        Bind(ViewModel!, vm => vm.BatteryHeadingText, v => v.BatteryHeadingTextView!.Text);
-        Bind(ViewModel!, vm => vm.CollectedHeadingText, v => v.CollectedHeadingTextView!.Text);
-        Bind(ViewModel!, vm => vm.RecordsHeadingText, v => v.RecordsHeadingTextView!.Text);
+        this.Bind(ViewModel!, vm => vm.JobClockName, v => v.JobClockNameTextView!.Text);
+        this.Bind(ViewModel!, vm => vm.BatteryStatus, v => v.BatteryStatusTextView!.Text);
+        this.Bind(ViewModel!, vm => vm.RecordCount, v => v.RecordCountTextView!.Text);
+        this.Bind(ViewModel!, vm => vm.DateHeadingText, v => v.DateHeadingTextView!.Text);
+        this.Bind(ViewModel!, vm => vm.BatteryHeadingText, v => v.BatteryHeadingTextView!.Text);
+        this.Bind(ViewModel!, vm => vm.CollectedHeadingText, v => v.CollectedHeadingTextView!.Text);
+        this.Bind(ViewModel!, vm => vm.RecordsHeadingText, v => v.RecordsHeadingTextView!.Text);
     }
 
     private RecyclerView.ViewHolder CreateCollectionItemViewHolderFunc(ViewGroup parent, int viewType)

@@ -69,14 +69,14 @@ public class CollectionListFragment : BaseFragment<CollectionListViewModel>
         base.Bind();
 
         // Bind to ViewModel empty message
-        Bind(ViewModel!, vm => vm.EmptyMessage, v => v.EmptyTextView!.Text);
+        this.Bind(ViewModel!, vm => vm.EmptyMessage, v => v.EmptyTextView!.Text);
 
         // Bind to ViewModel ItemsList Empty to control
         // text and list view visiblity
-        Bind(ViewModel!, vm => vm.IsItemsListEmpty, v => v.EmptyTextView!.Visibility,
-            converter: new BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible));
-        Bind(ViewModel!, vm => vm.IsItemsListEmpty, v => v.ItemsRecyclerView!.Visibility,
-            converter: new BoolToViewStatesConverter(ViewStates.Visible, ViewStates.Gone));
+        this.OneWayBind(ViewModel!, vm => vm.IsItemsListEmpty, v => v.EmptyTextView!.Visibility,
+            vmToViewConverterOverride: new BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible));
+        this.OneWayBind(ViewModel!, vm => vm.IsItemsListEmpty, v => v.ItemsRecyclerView!.Visibility,
+            vmToViewConverterOverride: new BoolToViewStatesConverter(ViewStates.Visible, ViewStates.Gone));
 
         // Subscribed here and removed in Unbind, so each Bind/Unbind pair adds one handler and
         // leaves none; subscribing elsewhere would refresh the list repeatedly.

@@ -34,17 +34,17 @@ public class IdentifyFragment : BaseFragment<IdentifyViewModel>, IIdentifyFragme
         base.Bind();
 
         // Bind labels
-        Bind(ViewModel!, vm => vm.IdentityButtonText, v => v.IdentifyButton!.Text);
+        this.Bind(ViewModel!, vm => vm.IdentityButtonText, v => v.IdentifyButton!.Text);
         // The assign button's visibility follows IsAssignVisible, which Java code can change
         // through SetIsAssignVisible.
-        Bind(ViewModel!, vm => vm.AssignButonText, v => v.AssignButton!.Text);
-        Bind(ViewModel!, vm => vm.IdentifyMessage, v => v.MessageTextView!.Text);
-        Bind(ViewModel!, vm => vm.BatteryMessage, v => v.BatteryTextView!.Text);
-        Bind(ViewModel!, vm => vm.IsAssignVisible, v => v.AssignButton!.Visibility);
+        this.Bind(ViewModel!, vm => vm.AssignButonText, v => v.AssignButton!.Text);
+        this.Bind(ViewModel!, vm => vm.IdentifyMessage, v => v.MessageTextView!.Text);
+        this.Bind(ViewModel!, vm => vm.BatteryMessage, v => v.BatteryTextView!.Text);
+        this.OneWayBind(ViewModel!, vm => vm.IsAssignVisible, v => v.AssignButton!.Visibility);
 
         // Bind to commands
-        BindCommand(ViewModel!, vm => vm.IdentifyCommand, v => v.IdentifyButton!);
-        BindCommand(ViewModel!, vm => vm.AssignCommand, v => v.AssignButton!);
+        this.BindCommand(ViewModel!, vm => vm.IdentifyCommand, v => v.IdentifyButton!);
+        this.BindCommand(ViewModel!, vm => vm.AssignCommand, v => v.AssignButton!);
     }
 
     #region View Model Methods

@@ -42,7 +42,7 @@ public class IdentifyingFragment : BaseFragment<IdentifyingViewModel>
         base.Bind();
 
         // Bind labels
-        Bind(ViewModel!, vm => vm.Status, v => v.StatusTextView!.Text);
+        this.Bind(ViewModel!, vm => vm.Status, v => v.StatusTextView!.Text);
     }
 
     #endregion View Methods

@@ -107,14 +107,14 @@ public class ShiftDetailsFragment : BaseFragment<ShiftDetailsViewModel>
             this.ViewModel,
             vm => vm.IsAnEmptyLocationAddress,
             v => v.AddressContainer.Visibility,
-            new BoolToViewStatesConverter(trueResult: ViewStates.Visible, falseResult: ViewStates.Gone)
+            new BoolToViewStatesConverter(trueState: ViewStates.Visible, falseState: ViewStates.Gone)
         ));
 
         this.B(this.OneWayBind(
             this.ViewModel,
             vm => vm.IsAnEmptyLocationAddress,
             v => v.NoAddressTextView.Visibility,
-            new BoolToViewStatesConverter(trueResult: ViewStates.Gone, falseResult: ViewStates.Visible)
+            new BoolToViewStatesConverter(trueState: ViewStates.Gone, falseState: ViewStates.Visible)
         ));
 
         // The label text is bound as well as set in SetControlsVisibility, so later changes in the
@@ -128,7 +128,7 @@ public class ShiftDetailsFragment : BaseFragment<ShiftDetailsViewModel>
             this.ViewModel,
             vm => vm.ShowPartialAddressWarning,
             v => v.PartialAddressWarningTextView.Visibility,
-            new BoolToViewStatesConverter(trueResult: ViewStates.Gone, falseResult: ViewStates.Visible)
+            new BoolToViewStatesConverter(trueState: ViewStates.Gone, falseState: ViewStates.Visible)
         ));
 
         this.B(this.OneWayBind(

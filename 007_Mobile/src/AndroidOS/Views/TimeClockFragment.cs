@@ -21,6 +21,7 @@ using Java.Util;
 using Android.Widget;
 using Mobile.AndroidOS.ValueConverters;
 using Android.Content.PM;
+using Permission = Android.Content.PM.Permission;
 using System.Reactive.Linq;
 using Android.App;
 using System.Reactive.Concurrency;

@@ -97,6 +97,20 @@ namespace Android.Content.Res
 			return (T) Convert.ChangeType (v, typeof (T), CultureInfo.InvariantCulture);
 		}
 
+		/// <summary>The default (last) colour of a &lt;selector&gt; file such as res/drawable/name.xml, or null where the resource is no selector file.</summary>
+		public static int? SelectorColor (int id)
+		{
+			if (ResourceDirectory == null || NameOf (id) is not (string type, string name))
+				return null;
+			var file = Path.Combine (ResourceDirectory, type, name + ".xml");
+			var color = File.Exists (file) ? (string) XDocument.Load (file).Root.Elements ("item").LastOrDefault ()?.Attribute (XName.Get ("color", AndroidNamespace)) : null;
+			if (color == null)
+				return null;
+			if (color.StartsWith ("@color/"))
+				return Value<int> (Find ("color", color.Substring (7)), "color");
+			return (int) ParseValue (color);
+		}
+
 		/// <summary>"#AARRGGBB"/"#RRGGBB" to an ARGB int, "12dp"/"12sp"/"12px" to pixels at density 1, numbers to numbers, else the text.</summary>
 		public static object ParseValue (string raw)
 		{

@@ -28,7 +28,7 @@ namespace Android.Content.Res
 
 		public int GetDimensionPixelSize (int id) => (int) Math.Round (ResourceTable.Value<float> (id, "dimen"));
 		public int GetColor (int id, Theme theme) => ResourceTable.Value<int> (id, "color");
-		public ColorStateList GetColorStateList (int id, Theme theme) => ColorStateList.ValueOf (new Android.Graphics.Color (GetColor (id, theme)));
+		public ColorStateList GetColorStateList (int id, Theme theme) => ColorStateList.ValueOf (new Android.Graphics.Color (ResourceTable.SelectorColor (id) ?? GetColor (id, theme)));
 		public Drawable GetDrawable (int id, Theme theme) => ResourceTable.NameOf (id) is (_, string name) ? new ResourceDrawable (id, name) : throw new NotFoundException ($"Resource ID #0x{id:x}");
 
 		public sealed class Theme : Java.Lang.Object { }

@@ -58,6 +58,7 @@ public static class MauiAppBuilderExtensions
             // Full names keep this apart from the fragment-level INavigationService in
             // Mobile.AndroidOS.
             builder.Services.AddTransient<Fabric.Services.INavigationService, Mobile.AndroidOS.Services.NavigationService>();
+            builder.Services.AddTransient<Mobile.AndroidOS.INavigationService, Mobile.AndroidOS.Services.NavigationService>();
             builder.Services.AddTransient<IMealBreakSchedulerService, MealBreakSchedulerService>();
             builder.Services.AddTransient<IFileSystemService, FileSystemService>();
             builder.Services.AddTransient<ILogService, LogService>();
