@@ -39,9 +39,10 @@ namespace Microsoft.AspNetCore.Components.WebView.Maui
             builder.WebHost.ConfigureKestrel(k => k.Listen(IPAddress.Loopback, 0));
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
             // Singletons are the app's own instances (through the app's container once it exists);
-            // the other registrations are repeated here.
+            // the other registrations are repeated here; not the hosting ones (environment, hosted services,
+            // logging, options, configuration, metrics), which this host has of its own.
             var appProvider = Fabric.Base.Ioc.Container?.Services;
-            foreach (var d in AppServices ?? new ServiceCollection())
+            foreach (var d in (AppServices ?? new ServiceCollection()).Where(d => d.ServiceType.Namespace?.StartsWith("Microsoft.Extensions.") != true))
             {
                 if (d.Lifetime == ServiceLifetime.Singleton && appProvider != null && !d.ServiceType.IsGenericTypeDefinition && d.ServiceKey == null)
                     builder.Services.AddSingleton(d.ServiceType, _ => appProvider.GetService(d.ServiceType));
@@ -62,7 +63,9 @@ namespace Microsoft.AspNetCore.Components.WebView.Maui
 
         public async ValueTask DisposeAsync()
         {
-            if (_app != null) await _app.DisposeAsync();
+            if (_app == null) return;
+            await _app.StopAsync();
+            await _app.DisposeAsync();
         }
     }
 

@@ -2,6 +2,7 @@
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text.Json.Nodes;
+using System.Xml.Linq;
 using Fabric.Services;
 
 namespace Fabric.Stubs.NativeHost;
@@ -62,10 +63,45 @@ public class Cloud
         DateTime? Time(string name) => state[name] is JsonNode n && n.GetValueKind() == System.Text.Json.JsonValueKind.String ? n.GetValue<DateTime>() : null;
         Guid? Id(string name) => state[name] is JsonNode n && n.GetValueKind() == System.Text.Json.JsonValueKind.String ? n.GetValue<Guid>() : null;
         var (start, stop, costCode) = (Time("startTime"), Time("stopTime"), Id("costCodeId"));
+        var (locationName, costCodeName) = (state["locationName"]?.GetValue<string>(), state["costCodeName"]?.GetValue<string>());
         if (start == null || stop != null)
-            return new ClockInfo("ClockedOut", stop ?? start ?? DateTime.Now, null, null, null);
-        return new ClockInfo(costCode == TraService.MealBreakId ? "OnMealBreak" : "ClockedIn", start.Value,
-            state["locationName"]?.GetValue<string>(), state["costCodeName"]?.GetValue<string>(), Id("locationId"));
+            return new ClockInfo("ClockedOut", stop ?? start ?? DateTime.Now, locationName, costCodeName, Id("locationId"), start != null || stop != null);
+        return new ClockInfo(costCode == TraService.MealBreakId ? "OnMealBreak" : "ClockedIn", start.Value, locationName, costCodeName, Id("locationId"), true);
+    }
+
+    /// <summary>The cloud service's Provision operation (SOAP): a setup code and an employee PIN give the company's id, or a fault.</summary>
+    public async Task<(Guid? CompanyId, string Fault)> Provision(string setupCode, string pin)
+    {
+        var (result, fault) = await Soap("Provision", ("setupCode", setupCode), ("employeePin", pin));
+        return Guid.TryParse(result?.Value, out var id) ? (id, null) : (null, fault);
+    }
+
+    /// <summary>The cloud service's SignIn operation (SOAP): the server checks the PIN and names the company's active employee with it, or faults.</summary>
+    public async Task<(Employee Employee, string Fault)> CheckPin(Guid companyId, string pin)
+    {
+        var (result, fault) = await Soap("SignIn", ("companyId", companyId.ToString()), ("employeePin", pin));
+        string Value(string name) => result?.Element(Service + name)?.Value;
+        if (!Guid.TryParse(Value("EmployeeId"), out var id)) return (null, fault);
+        return (new Employee
+        {
+            Id = id, FirstName = Value("FirstName"), LastName = Value("LastName"),
+            Permissions = long.Parse(Value("Permissions") ?? "0"), LanguageId = int.Parse(Value("LanguageId") ?? "0"), IsActive = true,
+        }, null);
+    }
+
+    static readonly XNamespace SoapEnvelope = "http://schemas.xmlsoap.org/soap/envelope/", Service = "http://tempuri.org/";
+
+    /// <summary>Posts one SOAP 1.1 operation to the cloud service; gives its OperationResult element, or the fault's text.</summary>
+    async Task<(XElement Result, string Fault)> Soap(string operation, params (string Name, string Value)[] parameters)
+    {
+        var envelope = new XElement(SoapEnvelope + "Envelope", new XElement(SoapEnvelope + "Body", new XElement(Service + operation,
+            parameters.Select(p => new XElement(Service + p.Name, p.Value)))));
+        var content = new StringContent(envelope.ToString(SaveOptions.DisableFormatting), System.Text.Encoding.UTF8, "text/xml");
+        content.Headers.Add("SOAPAction", $"\"{Service}{operation}\"");
+        var response = await _http.PostAsync("/share/connect.asmx", content);
+        var body = XDocument.Parse(await response.Content.ReadAsStringAsync()).Root?.Element(SoapEnvelope + "Body");
+        var result = body?.Descendants(Service + operation + "Result").FirstOrDefault();
+        return (result, result != null ? null : body?.Element(SoapEnvelope + "Fault")?.Element("faultstring")?.Value ?? response.ReasonPhrase);
     }
 
     /// <summary>The server's clock, from the Date header of its health check.</summary>
@@ -78,5 +114,5 @@ public class Cloud
     }))).EnsureSuccessStatusCode();
 }
 
-/// <summary>What the time clock is told: state name (ClockState), since when, where and on what.</summary>
-public record ClockInfo(string State, DateTime Since, string LocationName, string CostCodeName, Guid? LocationId);
+/// <summary>What the time clock is told: state name (ClockState), since when, where and on what; Known is false before a first punch.</summary>
+public record ClockInfo(string State, DateTime Since, string LocationName, string CostCodeName, Guid? LocationId, bool Known);

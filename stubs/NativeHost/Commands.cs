@@ -9,7 +9,6 @@ using Com.Mitato.Mobile.Dotnet;
 using Fabric.Services;
 using Google.Android.Material.Snackbar;
 using Microsoft.AspNetCore.Components.WebView.Maui;
-using Microsoft.Maui;
 using Mobile.AndroidOS.App.Views;
 using Mobile.AndroidOS.Views;
 
@@ -27,18 +26,18 @@ public sealed partial class Host
         return extras;
     }
 
-    List<(Guid, string, Extras)> Choices(string screen, Extras extras)
+    List<(Guid, string, Extras)> Choices(Screen screen, Extras extras)
     {
         string Record(Employee e) => $"{e.Id}|{e.Number}|{e.FirstName}|{e.MiddleName}|{e.LastName}|{e.Suffix}";
         var employees = _data.Viewset(EmployeeId).Select(e => (e.Id, e.Name, Result(("employeeIds", new List<Guid> { e.Id }), ("employeeNames", new List<string> { Record(e) }))));
         return screen switch
         {
-            "LocationChooser" => _data.Seed.Locations.Where(l => l.IsActive).Select(l => (l.Id, l.Name, Result(("locationId", l.Id), ("locationName", l.Name)))).ToList(),
-            "CostCodeChooser" => (extras.HasExtra("jobsiteGuid") ? _data.CostCodesAt(extras.GetGuid("jobsiteGuid")) : _data.Seed.CostCodes.Where(c => c.IsActive).ToList())
+            Fabric.Services.Screen.LocationChooser => _data.Seed.Locations.Where(l => l.IsActive).Select(l => (l.Id, l.Name, Result(("locationId", l.Id), ("locationName", l.Name)))).ToList(),
+            Fabric.Services.Screen.CostCodeChooser => (extras.HasExtra("jobsiteGuid") ? _data.CostCodesAt(extras.GetGuid("jobsiteGuid")) : _data.Seed.CostCodes.Where(c => c.IsActive).ToList())
                 .Select(c => (c.Id, c.Description, Result(("costCodeId", c.Id), ("costCodeName", c.Description)))).ToList(),
-            "EquipmentChooser" => _data.Seed.Equipment.Where(q => q.IsActive)
+            Fabric.Services.Screen.EquipmentChooser => _data.Seed.Equipment.Where(q => q.IsActive)
                 .Select(q => (q.Id, q.Name, Result(("equipmentGuids", new List<Guid> { q.Id }), ("equipmentNames", new List<string> { q.Name })))).ToList(),
-            "EmployeeChooser" => employees.ToList(),
+            Fabric.Services.Screen.EmployeeChooser => employees.ToList(),
             _ => employees.Concat(_data.Seed.Crews.Where(c => c.LeaderId == EmployeeId)
                 .Select(c => (c.Id, c.Name, Result(("crewId", c.Id), ("crewName", c.Name), ("employeeIds", c.EmployeeIds))))).ToList(),
         };
@@ -56,7 +55,7 @@ public sealed partial class Host
             switch (verb)
             {
                 case "quit": return false;
-                case "screen": Screen(rest); break;
+                case "screen": OpenScreen(rest); break;
                 case "tap": Tap(rest); break;
                 case "type": Type(rest); break;
                 case "dump": Dump(); break;
@@ -75,7 +74,7 @@ public sealed partial class Host
     }
 
     /// <summary>screen NAME [key=value ...]: the extras a screen is opened with.</summary>
-    void Screen(string rest)
+    void OpenScreen(string rest)
     {
         var parts = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         var extras = new Extras();
@@ -110,6 +109,17 @@ public sealed partial class Host
             Bridge.InvokeViewModelScreenDismissed(chooser.From, chooser.Screen, result.ToJson());
             return;
         }
+        if (_setup != null && name == "connect")
+        {
+            Connect();
+            return;
+        }
+        var asking = Top?.PendingPermissionRequest != null ? Top : null;
+        if (asking != null && name is "allow" or "deny")
+        {
+            asking.AnswerPermissionRequest(name == "allow");
+            return;
+        }
         var dialog = Dialog.Showing.OfType<global::Android.App.AlertDialog>().LastOrDefault();
         if (dialog != null && Enum.TryParse<DialogButtonType>(name, true, out var button))
         {
@@ -124,8 +134,13 @@ public sealed partial class Host
     void Type(string rest)
     {
         var parts = rest.Split(' ', 2);
-        var view = Find(parts[0]);
         var text = parts.Length > 1 ? parts[1] : "";
+        if (_setup != null && parts[0] is "setupCode" or "pin")
+        {
+            if (parts[0] == "pin") _setup.Pin = text; else _setup.SetupCode = text;
+            return;
+        }
+        var view = Find(parts[0]);
         if (view is EditText edit) edit.Type(text);
         else ((TextView)view).Text = text;
     }
@@ -144,7 +159,11 @@ public sealed partial class Host
         }
         foreach (var d in Dialog.Showing.OfType<global::Android.App.AlertDialog>())
             Print($"  dialog \"{d.Title}\" \"{d.Message}\"" + string.Concat(Enum.GetValues<DialogButtonType>().Where(b => d.ButtonText(b) != null).Select(b => $" [{b.ToString().ToLower()}: {d.ButtonText(b)}]")));
+        if (top?.PendingPermissionRequest is { } request)
+            Print($"  permission {string.Join(", ", request.Permissions.Select(p => p.Split('.').Last()))} [allow] [deny]");
         if (Snackbar.Current is Snackbar s) Print($"  snackbar \"{s.Text}\"");
+        if (_setup != null)
+            Print($"  setup setupCode \"{_setup.SetupCode}\" pin \"{new string('•', _setup.Pin.Length)}\" [connect]");
         if (_chooser != null)
             foreach (var (id, name, _) in _chooser.Items) Print($"  choice {id} \"{name}\"");
     }
@@ -187,17 +206,23 @@ public sealed partial class Host
         Pump();
         var fragment = (Top as BlazorHostActivity)?.SupportFragmentManager.Fragments.OfType<ScopedFragment>().FirstOrDefault()
             ?? throw new InvalidOperationException("the Blazor screen did not open");
-        var view = Elements(fragment.DetailView as Microsoft.Maui.IVisualTreeElement).OfType<BlazorWebView>().FirstOrDefault()
+        var view = Elements((fragment.DetailView as Microsoft.Maui.Controls.ContentPage)?.Content).OfType<BlazorWebView>().FirstOrDefault()
             ?? throw new InvalidOperationException("the page holds no BlazorWebView");
         var url = view.StartAsync().GetAwaiter().GetResult();
-        Print($"blazor {path} {url}");
+        Print($"blazor {path} {new Uri(url, path)}");
     }
 
-    static IEnumerable<object> Elements(Microsoft.Maui.IVisualTreeElement e)
+    static IEnumerable<Microsoft.Maui.Controls.View> Elements(Microsoft.Maui.Controls.View view)
     {
-        if (e == null) yield break;
-        yield return e;
-        foreach (var child in e.GetVisualChildren())
+        if (view == null) yield break;
+        yield return view;
+        var children = view switch
+        {
+            Microsoft.Maui.Controls.Layout layout => layout.Children.OfType<Microsoft.Maui.Controls.View>(),
+            Microsoft.Maui.Controls.ContentView content => new[] { content.Content },
+            _ => Enumerable.Empty<Microsoft.Maui.Controls.View>(),
+        };
+        foreach (var child in children)
             foreach (var x in Elements(child))
                 yield return x;
     }

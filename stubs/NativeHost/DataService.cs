@@ -35,7 +35,7 @@ public class DataService
         On("FetchEmployeeGroups", a => GroupInfos(1));
         On("EmployeeViewsetIncludesEmployee", a => _data.Viewset(Id(a[0])).Any(e => e.Id == Id(a[1])));
         On("EmployeeViewsetIncludesOthers", a => _data.Viewset(Me).Any(e => e.Id != Me));
-        On("FetchMostRecentEventForEmployee", a => _data.Employee(Id(a[0])) is Employee e ? KnownEvent(e) : null);
+        On("FetchMostRecentEventForEmployee", a => _data.Employee(Id(a[0])) is Employee e ? KnownEvent(e, _host.StateOf(e.Id)) : null);
         On("AddEmployee", a => AddEmployee((EmployeeDetailsInfo)a[0]));
         On("GetCrewNameInViewset", a => _data.Seed.Crews.FirstOrDefault(c => c.Id == Id(a[0]) && c.LeaderId == Me)?.Name);
 
@@ -95,7 +95,7 @@ public class DataService
         On("UserHasMealPolicy.(Ljava/lang/String;)Z", a => _data.Device.MealPolicyEmployeeIds.Contains(Id(a[0])));
         On("HasAtLeastOneEmployeeInViewsetInMealBreakPolicy", a => _data.Viewset(Me).Any(e => _data.Device.MealPolicyEmployeeIds.Contains(e.Id)));
         On("FetchEmployeesClockedInWithMealBreak", a => _data.Viewset(Me).Where(e => _data.Device.MealPolicyEmployeeIds.Contains(e.Id))
-            .Select(KnownEvent).Where(k => k != null && (k.IsOnMealBreak || _host.StateOf(Guid.Parse(k.Employee.EmployeeId)).State == "ClockedIn")).ToList());
+            .Select(e => (Employee: e, State: _host.StateOf(e.Id))).Where(x => x.State.State != "ClockedOut").Select(x => KnownEvent(x.Employee, x.State)).ToList());
         On("IsGeoTrakkerEnabled", a => _data.Device.GeoTrakkerEnabled);
         On("IsGeoTrakkerEngineRunning", a => _data.Device.GeoTrakkerRunning);
         On("GetUnsentCrumbCount", a => _data.Device.Crumbs.Count(c => !c.Sent));
@@ -186,10 +186,9 @@ public class DataService
     };
 
     /// <summary>The employee's last punch as the server has it, or null when there is none.</summary>
-    KnownEventInfo KnownEvent(Employee e)
+    KnownEventInfo KnownEvent(Employee e, ClockInfo state)
     {
-        var state = _host.StateOf(e.Id);
-        if (state.LocationId == null && state.State == "ClockedOut") return null;
+        if (!state.Known) return null;
         return new KnownEventInfo(EmployeeInfo(e), null, null, null, false, false)
         {
             Employee = EmployeeInfo(e), LocationGuid = Up(state.LocationId), LocationName = state.LocationName, CostCodeName = state.CostCodeName,

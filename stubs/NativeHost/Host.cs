@@ -3,9 +3,6 @@ using System.Reflection;
 using Android.App;
 using Android.Content;
 using Android.Content.Res;
-using Android.OS;
-using Android.Views;
-using Android.Widget;
 using AndroidX.Fragment.App;
 using Com.Mitato.Mobile.Dotnet;
 using Fabric.Base;
@@ -16,7 +13,7 @@ using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace Fabric.Stubs.NativeHost;
 
-public sealed partial class Host
+public sealed partial class Host : IDisposable
 {
     public static Host Current { get; private set; }
 
@@ -27,6 +24,8 @@ public sealed partial class Host
     readonly object _gate = new();
     readonly List<(Activity Activity, Activity Starter)> _stack = new();
     readonly Dictionary<Intent, Activity> _starters = new();
+    readonly List<BroadcastReceiver> _receivers = new();
+    string _home;
     int _launched;
     bool _pumping;
     Chooser _chooser;
@@ -56,19 +55,40 @@ public sealed partial class Host
     {
         Current = this;
         Context.AppPackageName = Package;
-        Context.DataDirectory = Path.Combine(Path.GetTempPath(), "native-host", Environment.ProcessId + "-" + Guid.NewGuid().ToString("N")[..8]);
+        // The device's storage (the app's database and log): new for each run, as the server's state is.
+        _home = Directory.CreateTempSubdirectory("native-host-").FullName;
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", _home);
+        Context.DataDirectory = _home;
+        lock (Context.StartedActivities) _launched = Context.StartedActivities.Count;
         ResourceTable.AddIds(typeof(Mobile.AndroidOS.Resource));
         ResourceTable.Load(Path.Combine(AppContext.BaseDirectory, "res"));
         new DataService(_data, this).Register();
-
         App = new HostApplication();
         App.OnCreate();
         Bridge = new NativeBridge();
 
-        Application.Context.RegisterReceiver(new Receiver(OnNavigation), new IntentFilter("navigation"));
-        Application.Context.RegisterReceiver(new Receiver(OnCommand), new IntentFilter("command"));
+        foreach (var (action, handle) in new (string, Action<Dictionary<string, string>>)[] { ("navigation", OnNavigation), ("command", OnCommand) })
+        {
+            var receiver = new Receiver(handle);
+            Application.Context.RegisterReceiver(receiver, new IntentFilter(action));
+            _receivers.Add(receiver);
+        }
         Setup();
         PushSyncedData();
+    }
+
+    /// <summary>The app goes away: its screens close and the host stops listening.</summary>
+    public void Dispose()
+    {
+        lock (_gate)
+        {
+            foreach (var (activity, _) in Enumerable.Reverse(_stack)) activity.PerformDestroy();
+            _stack.Clear();
+        }
+        foreach (var receiver in _receivers) Application.Context.UnregisterReceiver(receiver);
+        _receivers.Clear();
+        if (Current == this) Current = null;
+        try { Directory.Delete(_home, true); } catch (IOException) { }
     }
 
     /// <summary>The settings the Java app keeps once the device is connected to the company.</summary>
@@ -141,6 +161,12 @@ public sealed partial class Host
                     for (int i = 0; i < _stack.Count - 1; i++) _stack[i].Activity.PerformStop();
                     if (_stack.Count > 0 && _stack[^1].Activity.State != ActivityState.Resumed)
                     {
+                        // The Java app tells a new screen its state before it starts, and again whenever it comes back.
+                        if (_stack[^1].Activity.State == ActivityState.Initialized)
+                        {
+                            _stack[^1].Activity.PerformCreate(null);
+                            Resumed(_stack[^1].Activity);
+                        }
                         _stack[^1].Activity.PerformResume();
                         Resumed(_stack[^1].Activity);
                         changed = true;
@@ -217,11 +243,11 @@ public sealed partial class Host
         }
     }
 
-    /// <summary>The PIN is the employee's (from the company's data); the server then issues a token only to an active employee.</summary>
+    /// <summary>The server checks the PIN and names the company's active employee with it; it then issues a token only to an active employee.</summary>
     void SignIn(string viewModelId, string pin)
     {
-        var employee = _data.Seed.Employees.FirstOrDefault(e => e.Pin == pin && e.IsActive);
         var prefs = Prefs;
+        var employee = _cloud.CheckPin(prefs.CloudServiceCompanyId, pin).GetAwaiter().GetResult().Employee;
         if (employee == null || !_cloud.SignIn(prefs.CloudServiceCompanyId, employee.Id, prefs.InstallId).GetAwaiter().GetResult())
         {
             Print("host: PIN refused");
@@ -238,13 +264,33 @@ public sealed partial class Host
         Open("TimeClock", null, Extras.Empty);
     }
 
-    /// <summary>Connects the device to the company: the API hosts, the company and a new installation.</summary>
+    /// <summary>The Java setup screen: a setup code and an employee PIN, which the server exchanges for the company.</summary>
+    sealed class SetupForm { public Fragment From; public string SetupCode = "", Pin = ""; }
+
+    SetupForm _setup;
+
     void SetupConnect(string viewModelId)
     {
+        _setup = new SetupForm { From = FragmentOf(viewModelId) };
+        Print("host: shows its setup screen (type setupCode and pin, then tap connect)");
+    }
+
+    /// <summary>Connects the device to the company the server names: the API hosts, the company and a new installation.</summary>
+    void Connect()
+    {
+        var (companyId, fault) = _cloud.Provision(_setup.SetupCode, _setup.Pin).GetAwaiter().GetResult();
+        if (companyId == null)
+        {
+            Print($"host: setup refused: {fault}");
+            return;
+        }
+        var from = _setup.From;
+        _setup = null;
         Prefs.InstallId = Guid.NewGuid().ToString();
         Setup();
-        Print($"host: connected to {_data.Seed.Company.Name}");
-        FragmentOf(viewModelId)?.Activity?.Finish();
+        Prefs.CloudServiceCompanyId = companyId.Value;
+        Print($"host: connected to {(companyId == _data.Seed.Company.Id ? _data.Seed.Company.Name : companyId.ToString())}");
+        from?.Activity?.Finish();
         Open("SignIn", null, Extras.Empty);
     }
 
@@ -284,7 +330,7 @@ public sealed partial class Host
         Bridge.JobClocksUpdaterCommit();
     }
 
-    /// <summary>Sends what the device holds (collected sessions, crumbs), takes the company's data, and tells the screens.</summary>
+    /// <summary>Hands the library the keytabs and JobClocks, sends the collected sessions and crumbs, and tells the screens.</summary>
     void Sync()
     {
         PushSyncedData();
@@ -323,7 +369,9 @@ public sealed partial class Host
     void TellTimeClock(Fragment fragment)
     {
         var state = StateOf(EmployeeId);
-        Bridge.TimeClockFragmentSetClockedInState(fragment, state.State, JavaDate(state.Since), state.LocationName, state.CostCodeName, state.LocationId?.ToString().ToUpper());
+        var clockedOut = state.State == "ClockedOut";
+        Bridge.TimeClockFragmentSetClockedInState(fragment, state.State, JavaDate(state.Since), clockedOut ? null : state.LocationName, clockedOut ? null : state.CostCodeName,
+            clockedOut ? null : state.LocationId?.ToString().ToUpper());
         Bridge.TimeClockFragmentSetSyncState(fragment, false, JavaDate(_lastSync));
         var others = Others();
         Bridge.TimeClockFragmentSetClockedInStateForOthers(fragment, others.Count, others.Select(o => o.LocationId).Distinct().Count(), others.Select(o => o.CostCodeName).Distinct().Count());
@@ -394,42 +442,49 @@ public sealed partial class Host
         ClockEventDone();
     }
 
-    /// <summary>The Java app's screens that the library asks for by name.</summary>
-    void JavaScreen(string screen, string viewModelId, Extras extras)
+    /// <summary>The Java app's screens that the library asks for by name (a name may be another name of the same screen).</summary>
+    void JavaScreen(string name, string viewModelId, Extras extras)
     {
         var from = viewModelId == null ? null : FragmentOf(viewModelId);
+        var screen = Enum.TryParse<Screen>(name, out var s) ? s : Screen.Unknown;
         switch (screen)
         {
-            case "ClockIn":
+            case Screen.ClockIn:
                 ClockIn(from, extras);
                 break;
-            case "ClockOut":
+            case Screen.ClockOut:
                 ClockOut(extras.HasExtra("employeeGuids") ? extras.GetGuidList("employeeGuids") : new List<Guid> { EmployeeId }, DateTime.Now);
                 break;
-            case "MealBreak":
+            case Screen.MealBreak:
+                var employee = extras.HasExtra("employeeGuid") ? extras.GetGuid("employeeGuid") : EmployeeId;
                 if (extras.HasExtra("isEndingMealBreak"))
-                    ClockIn(from, extras);
+                {
+                    var state = StateOf(employee);
+                    var (location, costCode) = Where(employee, extras);
+                    _cloud.Punch(new[] { employee }, DateTime.Now, extras.HasExtra("jobsiteGuid") ? location : state.LocationId ?? location, costCode, extras.GetGuidList("equipmentGuids")).GetAwaiter().GetResult();
+                    Print($"host: {_data.Employee(employee)?.Name} ended the meal break");
+                }
                 else
                 {
                     var location = extras.GetGuid("jobsiteGuid");
-                    _cloud.Punch(new[] { EmployeeId }, DateTime.Now, location == Guid.Empty ? null : location, TraService.MealBreakId, null).GetAwaiter().GetResult();
-                    Print($"host: {_data.Employee(EmployeeId)?.Name} started a meal break");
-                    ClockEventDone();
+                    _cloud.Punch(new[] { employee }, DateTime.Now, location == Guid.Empty ? StateOf(employee).LocationId : location, TraService.MealBreakId, null).GetAwaiter().GetResult();
+                    Print($"host: {_data.Employee(employee)?.Name} started a meal break");
                 }
+                ClockEventDone();
                 break;
-            case "ClockForConfirm":
+            case Screen.ClockForConfirm:
                 ClockFor(from, extras);
                 break;
-            case "LocationChooser":
-            case "CostCodeChooser":
-            case "EquipmentChooser":
-            case "EmployeeChooser":
-            case "EmployeeCrewChooser":
-                _chooser = new Chooser(screen, from, Choices(screen, extras));
-                Print($"host: {screen} shows {_chooser.Items.Count} choices (tap one by id)");
+            case Screen.LocationChooser:
+            case Screen.CostCodeChooser:
+            case Screen.EquipmentChooser:
+            case Screen.EmployeeChooser:
+            case Screen.EmployeeCrewChooser:
+                _chooser = new Chooser(name, from, Choices(screen, extras));
+                Print($"host: {name} shows {_chooser.Items.Count} choices (tap one by id)");
                 break;
             default:
-                Print($"host: shows its {screen} screen");
+                Print($"host: shows its {name} screen");
                 break;
         }
     }

@@ -62,6 +62,7 @@ public static class ServerApp
         RestV4.Map(app, api, store);
         Aws.Map(app, store);
         Places.Map(app, store);
+        CloudService.Map(app, store);
         return app;
     }
 

@@ -1,3 +1,4 @@
+using AngleSharp.Dom;
 using Bunit;
 using Fabric.Blazor.UI.Pages.Approvals;
 using Fabric.Blazor.UI.Pages.Schedules;
@@ -90,6 +91,30 @@ public class RuleTests
 
         var button = card.FindAll("button").Single(b => b.TextContent.Trim() == text);
         Assert.Equal(enabled, !button.HasAttribute("disabled"));
+    }
+
+    /// <summary>An approval is submitted only once signed, with the signature as a PNG data URL (the approvals page strips the prefix).</summary>
+    [Fact]
+    public void ApprovalSignatureSubmitsTheDrawnSignature()
+    {
+        using var host = new BlazorHost();
+        (PayPeriodApprovalSummary Summary, string Signature) submitted = default;
+        var summary = new PayPeriodApprovalSummary { Employee = new EmployeeV2 { Id = BlazorHost.Dana }, Problems = [] };
+        var pad = host.Context.Render<ApprovalSignature>(p => p.Add(x => x.SignatureSubmitted, (ValueTuple<PayPeriodApprovalSummary, string> r) => submitted = r));
+        pad.InvokeAsync(() => pad.Instance.Open(summary));
+        IElement Submit() => pad.FindAll("button").Single(b => b.TextContent.Trim() == "Submit");
+        Assert.True(Submit().HasAttribute("disabled"));
+
+        var canvas = pad.Find("svg.k-signature-canvas");
+        canvas.PointerDown(new Microsoft.AspNetCore.Components.Web.PointerEventArgs { OffsetX = 20, OffsetY = 20 });
+        canvas.PointerMove(new Microsoft.AspNetCore.Components.Web.PointerEventArgs { OffsetX = 120, OffsetY = 60 });
+        canvas.PointerUp();
+        Submit().Click();
+
+        Assert.Same(summary, submitted.Summary);
+        Assert.StartsWith("data:image/png;base64,", submitted.Signature);
+        var png = Convert.FromBase64String(submitted.Signature["data:image/png;base64,".Length..]);
+        Assert.Equal(new byte[] { 137, 80, 78, 71 }, png[..4]);
     }
 
     /// <summary>Each support code does its job: a setting, a page, or the native side.</summary>

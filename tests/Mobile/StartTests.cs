@@ -19,8 +19,10 @@ public class StartTests(MobileApp app)
     {
         var factory = services.GetType().GetProperty("CallSiteFactory", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(services);
         var descriptors = (ServiceDescriptor[])factory.GetType().GetField("_descriptors", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(factory);
-        return descriptors.Select(d => d.ServiceType)
-            .Where(t => !t.IsGenericTypeDefinition && (t.Namespace.StartsWith("Fabric") || t.Namespace.StartsWith("Mobile")))
+        static bool Own(Type t) => t != null && (t.Namespace.StartsWith("Fabric") || t.Namespace.StartsWith("Mobile"));
+        return descriptors.Where(d => !d.ServiceType.IsGenericTypeDefinition
+                && (Own(d.ServiceType) || Own(d.ImplementationType) || Own(d.ImplementationInstance?.GetType())))
+            .Select(d => d.ServiceType)
             .Distinct();
     }
 
@@ -32,12 +34,23 @@ public class StartTests(MobileApp app)
 
         Assert.Contains(typeof(SignInViewModel), types);
         Assert.Contains(typeof(global::Mobile.AndroidOS.INavigationService), types);
+        Assert.Contains(typeof(Microsoft.Extensions.Logging.ILogger), types);
         foreach (var type in types)
         {
             Assert.True(services.GetService(type) != null, type.FullName);
         }
         Assert.Same(services, Fabric.Base.Ioc.Container.Services);
         Assert.NotNull(app.App.MauiContext);
+    }
+
+    [Fact]
+    public async Task Log_LinesGoToTheLocalLog_ThatTheLogServiceReads()
+    {
+        Fabric.Base.LogHost.Default.Info("TEST:marker-7f3a");
+
+        var contents = await app.App.MauiApp.Services.GetRequiredService<ILogService>().GetLogContents();
+
+        Assert.Contains("INFO TEST:marker-7f3a", contents);
     }
 
     public static TheoryData<string> Screens => new()

@@ -259,5 +259,20 @@ public sealed class ServerTests : IDisposable
     }
 
     [Fact]
+    public async Task ProvisioningAnswersCompanyForActiveEmployeePin()
+    {
+        var prefs = Prefs(Dana);
+        prefs.CloudServiceUrl = $"https://{_host}/share/connect.asmx";
+        var provisioning = new ProvisioningService(prefs);
+        Assert.Equal(Company, await provisioning.Provision("SRB4-7KQ2-9MXD", "2222"));
+        // Paul's PIN: he is no longer active.
+        Assert.Equal("Invalid employee PIN.", (await Assert.ThrowsAsync<ServiceException>(() => provisioning.Provision("SRB4-7KQ2-9MXD", "4444"))).Message);
+        // The host's sign-in: the server checks the PIN against the company's active employees.
+        var cloud = new Fabric.Stubs.NativeHost.Cloud(_host);
+        Assert.Equal(Dana, (await cloud.CheckPin(Company, "1111")).Employee.Id);
+        Assert.Equal("Invalid employee PIN.", (await cloud.CheckPin(Company, "4444")).Fault);
+    }
+
+    [Fact]
     public async Task HealthCheckReachesTheApi() => Assert.True(await Make<HealthCheckRemoteDataProvider>(Dana).IsApiReachable());
 }

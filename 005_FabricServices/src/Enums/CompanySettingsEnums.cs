@@ -10,7 +10,7 @@ namespace Fabric.Services.Enums
         Daily,
         FourHours,
         TwoHours,
-        Twelve_Hr,
+        Twelve_Hr = Manual,
         EveryDay = Daily,
         EveryFourHour = FourHours,
         EveryTwoHour = TwoHours

@@ -55,6 +55,7 @@ namespace Mobile.Shared
                 builder.Services.AddTransient<IAsyncUpdate, AsyncUpdater>();
 
                 builder.Services.AddTransient<IPushTokenService, PushTokenService>();
+                builder.Services.AddTransient<IProvisioningService, ProvisioningService>();
                 builder.Services.AddTransient<ITraService, TraService>();
                 builder.Services.AddTransient<IMealBreakNotifierService, MealBreakNotifierService>();
                 builder.Services.AddTransient<IPunchCalculatorService, PunchCalculatorService>();

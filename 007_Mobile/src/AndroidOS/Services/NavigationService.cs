@@ -216,7 +216,7 @@ namespace Mobile.AndroidOS.Services
             {
                 {"viewModelId", viewModelId.ToString()},
                 {"action", "present"},
-                {"screen", screen.ToString()},
+                {"screen", ScreenName(screen)},
                 {"extras", extras.ToJson()}
             };
 
