@@ -69,13 +69,6 @@ public class Cloud
         return new ClockInfo(costCode == TraService.MealBreakId ? "OnMealBreak" : "ClockedIn", start.Value, locationName, costCodeName, Id("locationId"), true);
     }
 
-    /// <summary>The cloud service's Provision operation (SOAP): a setup code and an employee PIN give the company's id, or a fault.</summary>
-    public async Task<(Guid? CompanyId, string Fault)> Provision(string setupCode, string pin)
-    {
-        var (result, fault) = await Soap("Provision", ("setupCode", setupCode), ("employeePin", pin));
-        return Guid.TryParse(result?.Value, out var id) ? (id, null) : (null, fault);
-    }
-
     /// <summary>The cloud service's SignIn operation (SOAP): the server checks the PIN and names the company's active employee with it, or faults.</summary>
     public async Task<(Employee Employee, string Fault)> CheckPin(Guid companyId, string pin)
     {

@@ -278,10 +278,21 @@ public sealed partial class Host : IDisposable
     /// <summary>Connects the device to the company the server names: the API hosts, the company and a new installation.</summary>
     void Connect()
     {
-        var (companyId, fault) = _cloud.Provision(_setup.SetupCode, _setup.Pin).GetAwaiter().GetResult();
+        // The app's own provisioning call, against the cloud service the host keeps its address of.
+        Prefs.CloudServiceUrl = $"https://{_apiHost}/share/connect.asmx";
+        Guid? companyId;
+        try
+        {
+            companyId = Ioc.Container.GetService<IProvisioningService>().Provision(_setup.SetupCode, _setup.Pin).GetAwaiter().GetResult();
+        }
+        catch (Exception e)
+        {
+            Print($"host: setup refused: {e.Message}");
+            return;
+        }
         if (companyId == null)
         {
-            Print($"host: setup refused: {fault}");
+            Print("host: setup refused: no company");
             return;
         }
         var from = _setup.From;

@@ -31,45 +31,13 @@ using Fabric.Services.Data.UserSession;
 using Fabric.Services.Interfaces;
 using Fabric.Services.LoaderService;
 using Fabric.Tests.Services;
+using Fabric.Tests.ViewModels;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Routing;
 using Microsoft.Extensions.DependencyInjection;
 using Telerik.Blazor.Services;
 
 namespace Fabric.Tests.Blazor;
-
-/// <summary>Any interface: answers set by method name, empty lists for collections, defaults otherwise; calls are recorded.</summary>
-public class Stub<T> : DispatchProxy where T : class
-{
-    readonly Dictionary<string, Func<object[], object>> _answers = new();
-    public List<(string Method, object[] Args)> Calls { get; } = new();
-    public T Instance => (T)(object)this;
-
-    public static Stub<T> New() => (Stub<T>)(object)Create<T, Stub<T>>();
-
-    public Stub<T> On(string method, Func<object[], object> answer) { _answers[method] = answer; return this; }
-    public Stub<T> On(string method, object value) => On(method, _ => value);
-
-    protected override object Invoke(MethodInfo method, object[] args)
-    {
-        lock (Calls) Calls.Add((method.Name, args));
-        var type = method.ReturnType;
-        var task = type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Task<>);
-        var resultType = task ? type.GetGenericArguments()[0] : type;
-        var value = _answers.TryGetValue(method.Name, out var answer) ? answer(args) : Default(resultType);
-        if (type == typeof(Task)) return Task.CompletedTask;
-        return task ? typeof(Task).GetMethod(nameof(Task.FromResult)).MakeGenericMethod(resultType).Invoke(null, new[] { value }) : value;
-    }
-
-    static object Default(Type type)
-    {
-        if (type == typeof(void)) return null;
-        if (type.IsValueType) return Activator.CreateInstance(type);
-        if (type.IsGenericType && type.GetGenericArguments().Length == 1 && typeof(System.Collections.IEnumerable).IsAssignableFrom(type))
-            return Activator.CreateInstance(typeof(List<>).MakeGenericType(type.GetGenericArguments()[0]));
-        return null;
-    }
-}
 
 /// <summary>The native host's side of a Blazor screen: records what the pages ask of it.</summary>
 public class HostAccess : IBlazorHostAccess
@@ -96,10 +64,10 @@ public sealed class BlazorHost : IDisposable
     public MemoryPrefs Access { get; } = new();
     public AppPrefsService Prefs { get; }
     public HostAccess Host { get; } = new();
-    public Stub<INativeDataService> NativeData { get; } = Stub<INativeDataService>.New();
-    public Stub<IAnalyticsService> Analytics { get; } = Stub<IAnalyticsService>.New();
+    public Fake<INativeDataService> NativeData { get; } = Fake<INativeDataService>.New();
+    public Fake<IAnalyticsService> Analytics { get; } = Fake<IAnalyticsService>.New();
     /// <summary>Provisioning is the native host's (nothing in the tree implements it).</summary>
-    public Stub<IProvisioningService> Provisioning { get; } = Stub<IProvisioningService>.New();
+    public Fake<IProvisioningService> Provisioning { get; } = Fake<IProvisioningService>.New();
 
     public BlazorHost(string apiHost = "127.0.0.1:9")
     {
@@ -167,14 +135,14 @@ public sealed class BlazorHost : IDisposable
         // The native side (007's platform services).
         s.AddSingleton(NativeData.Instance);
         s.AddSingleton<IAppPrefsAccess>(Access);
-        s.AddSingleton(Stub<INotificationService>.New().Instance);
-        s.AddSingleton(Stub<IConnectivityService>.New().On("get_HasConnectivity", true).Instance);
-        s.AddSingleton(Stub<IPositionService>.New().Instance);
-        s.AddSingleton(Stub<IDeviceInfoService>.New().On("get_AppVersion", new Version(1, 0)).Instance);
-        s.AddSingleton(Stub<IFileSystemService>.New().Instance);
-        s.AddSingleton(Stub<ILogService>.New().Instance);
-        s.AddSingleton(Stub<IPermissionService>.New().Instance);
-        s.AddSingleton(Stub<INavigationService>.New().Instance);
+        s.AddSingleton(Fake<INotificationService>.New().Instance);
+        s.AddSingleton(Fake<IConnectivityService>.New().On("get_HasConnectivity", true).Instance);
+        s.AddSingleton(Fake<IPositionService>.New().Instance);
+        s.AddSingleton(Fake<IDeviceInfoService>.New().On("get_AppVersion", new Version(1, 0)).Instance);
+        s.AddSingleton(Fake<IFileSystemService>.New().Instance);
+        s.AddSingleton(Fake<ILogService>.New().Instance);
+        s.AddSingleton(Fake<IPermissionService>.New().Instance);
+        s.AddSingleton(Fake<INavigationService>.New().Instance);
         s.AddSingleton(Provisioning.Instance);
         s.AddTelerikBlazor();
     }

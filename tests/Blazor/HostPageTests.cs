@@ -12,6 +12,7 @@ using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.AspNetCore.SignalR.Protocol;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls;
+using Fabric.Tests.ViewModels;
 using Xunit;
 
 namespace Fabric.Tests.Blazor;
@@ -48,7 +49,7 @@ public class HostPageTests
         app.AddTransient<IDateTimeService, FixedClock>();
         app.AddTransient<ILocalizationService, LocalizationService>();
         app.AddSingleton<ILoaderService, LoaderService>();
-        app.AddSingleton(Stub<IProvisioningService>.New().Instance);
+        app.AddSingleton(Fake<IProvisioningService>.New().Instance);
         app.AddMauiBlazorWebView();
         var page = new BlazorPage("/", new HostAccess());
         var view = ((Layout)page.Content).Children.OfType<BlazorWebView>().Single();

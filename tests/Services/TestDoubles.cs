@@ -26,7 +26,10 @@ public class FixedClock : IDateTimeService
     public DateTime Now { get; set; } = new DateTime(2026, 3, 4, 9, 0, 0);
 }
 
-/// <summary>An implementation of any interface that records its calls and returns defaults.</summary>
+/// <summary>
+/// An implementation of any interface that records its calls and returns defaults: empty lists for
+/// collections, completed tasks of those for tasks.
+/// </summary>
 public class Recorder<T> : DispatchProxy where T : class
 {
     public List<(string Method, object[] Args)> Calls { get; } = new();
@@ -42,6 +45,20 @@ public class Recorder<T> : DispatchProxy where T : class
         lock (Calls) Calls.Add((targetMethod.Name, args));
         var type = targetMethod.ReturnType;
         if (type == typeof(Task)) return Task.CompletedTask;
-        return type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
+        if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Task<>))
+        {
+            var resultType = type.GetGenericArguments()[0];
+            return typeof(Task).GetMethod(nameof(Task.FromResult)).MakeGenericMethod(resultType).Invoke(null, new[] { Default(resultType) });
+        }
+        return Default(type);
+    }
+
+    static object Default(Type type)
+    {
+        if (type == typeof(void)) return null;
+        if (type.IsValueType) return Activator.CreateInstance(type);
+        if (type.IsGenericType && type.GetGenericArguments().Length == 1 && typeof(System.Collections.IEnumerable).IsAssignableFrom(type))
+            return Activator.CreateInstance(typeof(List<>).MakeGenericType(type.GetGenericArguments()[0]));
+        return null;
     }
 }

@@ -17,6 +17,7 @@ using Fabric.Services.Data.Equipment;
 using Fabric.Services.Data.Location;
 using Java.Interop;
 using Mobile.AndroidOS.App.Views;
+using Mobile.AndroidOS.Services;
 using Mobile.AndroidOS.Views;
 using Mobile.Sync;
 using EmployeeState = Com.Mitato.Mobile.Dotnet.EmployeeState;
@@ -238,16 +239,7 @@ namespace Mobile.AndroidOS.App
                 Service<IAppPrefsService>().CompanyName = name;
         }
 
-        public void PushCreatedCostCode(CostCodeDetailsInfo costCode) => Service<ICostCodeRemoteDataProvider>().Create(new CostCodeDetail
-        {
-            Id = Guid.Parse(costCode.Id),
-            IsActive = costCode.IsActive,
-            Description = costCode.Name,
-            Number = costCode.Number,
-            SpanishName = costCode.SpanishName,
-            FrenchName = costCode.FrenchName,
-            Notes = costCode.Notes,
-        }).Forget();
+        public void PushCreatedCostCode(CostCodeDetailsInfo costCode) => Service<ICostCodeRemoteDataProvider>().Create(NativeDataService.ToCostCodeDetail(costCode)).Forget();
 
         public void PushCreatedEmployee(EmployeeDetailsInfo employee) => Service<IEmployeeRemoteDataProvider>().Create(new EmployeeDetail
         {
@@ -285,24 +277,7 @@ namespace Mobile.AndroidOS.App
             LocationId = equipment.LocationId,
         }).Forget();
 
-        public void PushCreatedLocation(LocationDetailsInfo location) => Service<ILocationRemoteDataProvider>().Create(new LocationDetail
-        {
-            Id = Guid.Parse(location.Id),
-            Name = location.Name,
-            Number = location.Number,
-            Comments = location.Notes,
-            Contact = location.ContactName,
-            MobilePhone = location.MobilePhone,
-            Email = location.Email,
-            Address1 = location.Address1,
-            Address2 = location.Address2,
-            City = location.City,
-            State = location.State,
-            Zip = location.Zip,
-            Latitude = location.Latitude == null ? null : ((Java.Lang.Number)location.Latitude).DoubleValue(),
-            Longitude = location.Longitude == null ? null : ((Java.Lang.Number)location.Longitude).DoubleValue(),
-            Status = location.IsActive,
-        }).Forget();
+        public void PushCreatedLocation(LocationDetailsInfo location) => Service<ILocationRemoteDataProvider>().Create(NativeDataService.ToLocationDetail(location)).Forget();
 
         #endregion
     }

@@ -237,6 +237,14 @@ namespace Mobile.AndroidOS.Services
             if (location == null)
                 return null;
 
+            return ToLocationDetail(location);
+        }
+
+        /// <summary>
+        /// The location model of a native location; the bridge takes created locations through it too.
+        /// </summary>
+        internal static LocationDetail ToLocationDetail(LocationDetailsInfo location)
+        {
             LocationDetail model = new LocationDetail
             {
                 Id = Guid.Parse(location.Id),
@@ -339,6 +347,14 @@ namespace Mobile.AndroidOS.Services
             if (costCode == null)
                 return null;
 
+            return ToCostCodeDetail(costCode);
+        }
+
+        /// <summary>
+        /// The cost code model of a native cost code; the bridge takes created cost codes through it too.
+        /// </summary>
+        internal static CostCodeDetail ToCostCodeDetail(CostCodeDetailsInfo costCode)
+        {
             CostCodeDetail model = new CostCodeDetail
             {
                 Id = Guid.Parse(costCode.Id),
